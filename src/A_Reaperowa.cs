@@ -1,0 +1,77 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Input;
+using System.Threading;
+
+namespace DC2
+{
+    /// <summary>
+    /// Projectile aimed at the sender's current target that fades in over its first frames.
+    /// </summary>
+    class A_Reaperowa : C_Pocisk
+    {
+        private int natezenie;
+
+        public A_Reaperowa(C_Unit nadawca)
+            : base(nadawca.PozycjaP)
+        {
+            natezenie = 0;
+
+            UstawSileAtaku(100, 60, 450, 350, 100, 80);
+            zasieg = Consts.C110;
+            predkosc = Consts.C2*Consts.C6;
+            rozrzut = 0.01f;
+
+            bool a=false;
+            // The unit list is locked while the target position is read, since units are updated
+            // on other threads.
+            object blokada = C_Potyczka.PobierzPotyczke().jednostki.jednostki;
+            try
+            {
+                Monitor.Enter(blokada, ref a);
+                kierunek = Vektor(pozycja, C_Potyczka.PobierzPotyczke().jednostki.jednostki[nadawca.wrog].pozycja);
+            }
+            finally
+            {
+                if (a) Monitor.Exit(blokada);
+            }
+            // Adds a random offset of up to ±0.005 per axis (rozrzut × ±0.5) to the unit
+            // direction.
+            kierunek.X += rozrzut * (((float)(C_Los.PobierzLos().Losowa() - Consts.C500)) / Consts.C1000);
+            kierunek.Y += rozrzut * (((float)(C_Los.PobierzLos().Losowa() - Consts.C500)) / Consts.C1000);
+
+            kolor = nadawca.kolor;
+            korekta_grafiki = new Vector2(Consts.CMINUS2, Consts.CMINUS16);
+        }
+
+        public override void Narysuj(SpriteBatch spriteBatch)
+        {
+            // The sprite rotation comes from the direction; a zero Y component divides by zero.
+            float a = (float)(Math.Atan(-kierunek.X / kierunek.Y));
+            spriteBatch.Draw(C_Zasoby.PobierzZasoby().Weapons["trsc//reaperowa"], pozycja + korekta_grafiki - (C_Potyczka.PobierzPotyczke().kamera.PozycjaV()), null, new Color(natezenie, natezenie, natezenie, natezenie), a, Vector2.Zero, Vector2.One, SpriteEffects.None, Consts.F0);
+        }
+
+        /// <summary>
+        /// Unit vector from punkt1 to punkt2; equal points give a zero length and NaN components.
+        /// </summary>
+        Vector2 Vektor(Vector2 punkt1, Vector2 punkt2)
+        {
+            double X = punkt2.X - punkt1.X;
+            double Y = punkt2.Y - punkt1.Y;
+
+            double dlugosc = Math.Sqrt(Math.Pow(X, Consts.C2) + Math.Pow(Y, Consts.C2));
+
+            return new Vector2((float)(X / dlugosc), (float)(Y / dlugosc));
+        }
+
+        public override void Obsluga()
+        {
+            // Brightness rises 25 per update and caps at 200, reached after eight updates.
+            natezenie += Consts.C25;
+            if (natezenie > Consts.C200) natezenie = Consts.C200;
+            base.Obsluga();
+        }
+    }
+}
