@@ -63,7 +63,7 @@ namespace DC2
             minimapa = new SpriteBatch(Game1.PobierzGame().GraphicsDevice);
             obiekty = new List<C_Obiekt>();
             int[] dane;
-            dane = WyznaczInt16(WczytajPlikBinarny("Maps\\" + nazwa_mapy + ".d2m"));
+            dane = WyznaczInt16(WczytajPlikBinarny("Maps/" + nazwa_mapy + ".d2m"));
             iloscgraczy=dane[0];k++;
             startowiska = new Point[iloscgraczy];
             for (int i = 0; i < iloscgraczy; i++)
@@ -171,7 +171,7 @@ namespace DC2
         private void ZaladujTeren(string rodzaj_terenu)
         {
             int[] dane;
-            dane = WyznaczInt16(WczytajPlikBinarny("Maps\\"+rodzaj_terenu+".ter"));
+            dane = WyznaczInt16(WczytajPlikBinarny("Maps/"+rodzaj_terenu+".ter"));
             blokady = new int[dane[0]];
             for (int i = 0; i < blokady.Length; i++)
                 blokady[i] = dane[i+1];
@@ -179,7 +179,7 @@ namespace DC2
         private void ZaladujWarstwy(string rodzaj_terenu)
         {
             int[] dane;
-            dane = WyznaczInt16(WczytajPlikBinarny("Maps\\" + rodzaj_terenu + ".blc"));
+            dane = WyznaczInt16(WczytajPlikBinarny("Maps/" + rodzaj_terenu + ".blc"));
             warstwy_graficzne = new int[dane.Length];
             for (int i = 0; i < warstwy_graficzne.Length; i++)
                 warstwy_graficzne[i] = dane[i];

@@ -3,7 +3,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -24,7 +23,9 @@ namespace DC2
             sterowalna = false;
 
             //Pobierz liste plików z folderu Maps
-            lista_plikow = System.IO.Directory.GetFiles("Maps\\", "*.d2m");
+            lista_plikow = System.IO.Directory.GetFiles("Maps/", "*.d2m");
+            // Sorted so that every copy lists the maps in the same order, as the lobby sends an index.
+            Array.Sort(lista_plikow, StringComparer.Ordinal);
             zaznaczenie = 0;
             wymiar = new Vector2(915, 180);
         }
@@ -39,7 +40,7 @@ namespace DC2
                     {
                         spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface["wybranie"], pozycja + new Vector2(2, 30 * i + 5), new Color(fade, fade, fade, fade));
                         // Substring(5, Length - 9) strips the 5-character folder prefix and the
-                        // 4-character extension, e.g. "Maps\arena.d2m" gives "arena".
+                        // 4-character extension, e.g. "Maps/arena.d2m" gives "arena".
                         C_Czcionka.PobierzCzionki().Napisz("FontPX", lista_plikow[i].Substring(5, lista_plikow[i].Length - 9), 1, pozycja + new Vector2(5, 30 * i + 10), spriteBatch, fade, 100);
                     }
                     else

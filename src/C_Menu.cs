@@ -65,11 +65,9 @@ namespace DC2
             Stopwatch debug = new Stopwatch();
             debug.Restart();
 
-            // The drawing thread is joined at once, so drawing still blocks the caller. The
-            // stopwatch measures the whole of it.
-            Thread watekrysuj = new Thread(new ThreadStart(this.WatekNarysuj));
-            watekrysuj.Start();
-            watekrysuj.Join();
+            // Drawing runs on the calling thread: the graphics device accepts draws only from the
+            // thread that runs Game.Draw. The stopwatch measures the whole of it.
+            WatekNarysuj();
             Game1.PobierzGame().debuging.Pomiar("menu.narysuj", debug.ElapsedMilliseconds.ToString());
         }
 

@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -13,6 +12,8 @@ namespace DC2
 {
 	public class C_Mysz
 	{
+		public enum PrzyciskMyszy { Lewy = 0, Srodkowy = 1, Prawy = 2 }
+
 		protected static C_Mysz instance;
 		private MouseState pres_stan;
 		private MouseState stary_stan;

@@ -272,14 +272,12 @@ namespace DC2
         }
 
         /// <summary>
-        /// Draws on a worker thread but joins at once, so the caller still waits for the full
-        /// frame.
+        /// Draws on the calling thread, since the graphics device accepts draws only from the
+        /// thread that runs Game.Draw.
         /// </summary>
         public void NarysujPotyczke(SpriteBatch spriteBatch)
         {
-            System.Threading.Thread watek = new System.Threading.Thread(WatekNarysujPotyczke);
-            watek.Start(spriteBatch);
-            watek.Join();
+            WatekNarysujPotyczke(spriteBatch);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 
 
@@ -44,7 +43,7 @@ namespace DC2
         /// The width of rozmiar_kontrolki caps the text: a character is accepted only if the drawn
         /// string still fits within wymiar.X.
         /// </summary>
-        public C_TextBox(string nazwa_kontrolki, Vector2 pozycja_kontrolki, Vector2 rozmiar_kontrolki, string tekst, string rodzaj_czcionki, szablon_funkcji podpieta_funkcja, float skala_czcionki = 1) : base(nazwa_kontrolki, pozycja_kontrolki)
+        public C_TextBox(string nazwa_kontrolki, Vector2 pozycja_kontrolki, Vector2 rozmiar_kontrolki, string tekst, string rodzaj_czcionki, szablon_funkcji podpieta_funkcja = null, float skala_czcionki = 1) : base(nazwa_kontrolki, pozycja_kontrolki)
         { 
             sterowalna = true; 
             napis = tekst; 

@@ -125,14 +125,14 @@ namespace DC2
 
                 // A building is offered only while its state is Nie_posiada. Any other state keeps
                 // the button hidden, so a second one cannot be ordered.
-                if (C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].baza.exocenter == E_StanBudynku.Nie_posiada)
+                if (C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].baza.exocenter == E_StanBudynku.Nieposiada)
                 {
                     ((C_But)Game1.PobierzGame().menu.Ekran("potyczka").Kontrolka("b_exocenter")).ukryta = false;
                 }
 
                 if (C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].baza.exocenter == E_StanBudynku.Posiada)
                 {
-                    if (C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].baza.barracks == E_StanBudynku.Nie_posiada)
+                    if (C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].baza.barracks == E_StanBudynku.Nieposiada)
                     {
                         ((C_But)Game1.PobierzGame().menu.Ekran("potyczka").Kontrolka("b_barracks")).ukryta = false;
                     }
@@ -160,7 +160,7 @@ namespace DC2
                 {
                     if (C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].baza.barracks == E_StanBudynku.Posiada)
                     {
-                        if (C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].baza.scipod == E_StanBudynku.Nie_posiada)
+                        if (C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].baza.scipod == E_StanBudynku.Nieposiada)
                         {
                             ((C_But)Game1.PobierzGame().menu.Ekran("potyczka").Kontrolka("b_scipod")).ukryta = false;
                         }
@@ -175,7 +175,7 @@ namespace DC2
                     {
                         if (C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].baza.scipod == E_StanBudynku.Posiada)
                         {
-                            if (C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].baza.roboftr == E_StanBudynku.Nie_posiada)
+                            if (C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].baza.roboftr == E_StanBudynku.Nieposiada)
                             {
                                 ((C_But)Game1.PobierzGame().menu.Ekran("potyczka").Kontrolka("b_roboftr")).ukryta = false;
                             }

@@ -71,7 +71,7 @@ namespace DC2
                     // blocks the tile, the queue waits with no action.
                     if (C_Potyczka.PobierzPotyczke().jednostki.ZwrocJednostkeNaPozycji(new Point(PozycjaP.X - 2, PozycjaP.Y - 1)) != null)
                     {
-                        C_Potyczka.PobierzPotyczke().jednostki.ZwrocJednostkeNaPozycji(new Point(PozycjaP.X - 2, PozycjaP.Y - 1)).OdsunSie();
+                        ((P_Jednostka)C_Potyczka.PobierzPotyczke().jednostki.ZwrocJednostkeNaPozycji(new Point(PozycjaP.X - 2, PozycjaP.Y - 1))).OdsunSie();
                     }
                 }
             }

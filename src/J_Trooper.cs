@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -54,8 +53,8 @@ namespace DC2
 
             wzrost = 40;
 
-            zasieg_widzenia_dzien = (float)8;
-            zasieg_widzenia_noc = (float)4;
+            zasieg_widzenia_dzien = 8;
+            zasieg_widzenia_noc = 4;
 
             rodzaj = E_RodzajJednostki.Trooper;
             pancerz = E_PancerzJednostki.Piechota;
