@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
+
+namespace DC2.Tests
+{
+    /// <summary>
+    /// One Game1 for every test: the game's singletons are static. It is built under the display
+    /// that DISPLAY names (Xvfb in CI) and stepped frame by frame with RunOneFrame.
+    /// </summary>
+    public class GraFixture
+    {
+        public Game1 gra;
+
+        public GraFixture()
+        {
+            // Maps/ is read from the working directory, Content/ from the program's folder.
+            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
+            gra = new Game1();
+            gra.RunOneFrame();
+        }
+
+        /// <summary>
+        /// Steps the game until warunek holds, drawing only every tenth frame to save time.
+        /// </summary>
+        public void Czekaj(Func<bool> warunek, int klatki_max = 3000, string opis = "")
+        {
+            for (int i = 0; i < klatki_max && !warunek(); i++)
+            {
+                if (i % 10 != 0) gra.SuppressDraw();
+                gra.RunOneFrame();
+            }
+            Assert.True(warunek(), "not reached: " + opis);
+        }
+
+        public void Klatki(int ile)
+        {
+            for (int i = 0; i < ile; i++) gra.RunOneFrame();
+        }
+
+        public C_Kontrolka Kontrolka(string ekran, string nazwa)
+        {
+            return gra.menu.Ekran(ekran).Kontrolka(nazwa);
+        }
+    }
+
+    [CollectionDefinition("Gra", DisableParallelization = true)]
+    public class GraKolekcja : ICollectionFixture<GraFixture> { }
+
+    /// <summary>
+    /// Runs a class's tests in the order of their names: the menu, lobby and skirmish follow one
+    /// another in one game.
+    /// </summary>
+    public class PoNazwie : ITestCaseOrderer
+    {
+        public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> przypadki) where TTestCase : ITestCase
+        {
+            return przypadki.OrderBy(p => p.TestMethod.Method.Name, StringComparer.Ordinal);
+        }
+    }
+
+    public static class Refleksja
+    {
+        public static T Pole<T>(object obiekt, string nazwa)
+        {
+            for (Type t = obiekt.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(nazwa, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) return (T)f.GetValue(obiekt);
+            }
+            throw new MissingFieldException(nazwa);
+        }
+
+        public static void Ustaw(object obiekt, string nazwa, object wartosc)
+        {
+            for (Type t = obiekt.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(nazwa, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) { f.SetValue(obiekt, wartosc); return; }
+            }
+            throw new MissingFieldException(nazwa);
+        }
+    }
+
+    /// <summary>
+    /// A second player over a plain TCP socket that speaks the game's frames (C_Wezel): numbered
+    /// "n%payload%~" packets and control packets numbered -1. It answers every batch the host
+    /// sends with its own queued commands, or NOPE, as C_Klient does, so the lockstep goes on.
+    /// </summary>
+    public class GraczTcp : IDisposable
+    {
+        Socket soket;
+        Thread watek;
+        volatile bool dziala;
+        int numer;
+        string nick;
+        public volatile int indeks = -1;
+        public readonly ConcurrentQueue<string> sterowanie = new ConcurrentQueue<string>();
+        public readonly List<string> rozkazy = new List<string>();
+        readonly ConcurrentQueue<string> do_wyslania = new ConcurrentQueue<string>();
+
+        public GraczTcp(string nick_gracza, bool odpowiada = true)
+        {
+            nick = nick_gracza;
+            soket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            soket.Connect("127.0.0.1", 8888);
+            dziala = true;
+            watek = new Thread(() => Petla(odpowiada)) { IsBackground = true };
+            watek.Start();
+        }
+
+        public void Rozkaz(string tresc)
+        {
+            do_wyslania.Enqueue(tresc);
+        }
+
+        public bool Odebral(string fragment)
+        {
+            lock (rozkazy) return rozkazy.Any(r => r.Contains(fragment));
+        }
+
+        public bool Sterowanie(string fragment)
+        {
+            return sterowanie.Any(r => r.Contains(fragment));
+        }
+
+        void Wyslij(string paczka)
+        {
+            soket.Send(Encoding.ASCII.GetBytes(numer++ + "%" + paczka + "%~"));
+        }
+
+        void OdpowiedzPaczka()
+        {
+            string paczka = "";
+            while (do_wyslania.TryDequeue(out string r)) paczka += indeks + "#" + r + "^";
+            if (paczka == "") paczka = indeks + "#NOPE#NOPE#^";
+            Wyslij(paczka);
+        }
+
+        void Petla(bool odpowiada)
+        {
+            string bufor = "";
+            // Batches replayed to a new player (PRZEWIN n) are history: answering each would
+            // overwrite the greeting at the host before it is broadcast.
+            int pomin = 0;
+            byte[] dane = new byte[65536];
+            try
+            {
+                while (dziala)
+                {
+                    int n = soket.Receive(dane);
+                    if (n == 0) break;
+                    bufor += Encoding.ASCII.GetString(dane, 0, n);
+                    int koniec;
+                    while ((koniec = bufor.IndexOf('~')) >= 0)
+                    {
+                        string[] pakiet = bufor.Substring(0, koniec).Split('%');
+                        bufor = bufor.Substring(koniec + 1);
+                        if (pakiet.Length != 3) continue;
+                        if (pakiet[0] == "-1")
+                        {
+                            sterowanie.Enqueue(pakiet[1]);
+                            if (pakiet[1].StartsWith("PRZEWIN#")) pomin = Convert.ToInt32(pakiet[1].Split('#')[1]);
+                            if (pakiet[1].StartsWith("UST#") && odpowiada)
+                            {
+                                indeks = Convert.ToInt32(pakiet[1].Split('#')[1]);
+                                Rozkaz("CORE#WIT#" + nick + "#");
+                                OdpowiedzPaczka();
+                            }
+                        }
+                        else
+                        {
+                            lock (rozkazy) rozkazy.AddRange(pakiet[1].Split('^'));
+                            if (pomin > 0) pomin--;
+                            else if (odpowiada) OdpowiedzPaczka();
+                        }
+                    }
+                }
+            }
+            catch (SocketException) { }
+            catch (ObjectDisposedException) { }
+        }
+
+        /// <summary>
+        /// Leaves as the game's own client does at its end: a QUIT control packet, then the close.
+        /// </summary>
+        public void Dispose()
+        {
+            try { soket.Send(Encoding.ASCII.GetBytes("-1%QUIT#%~")); } catch { }
+            Thread.Sleep(50);
+            dziala = false;
+            soket.Close();
+        }
+    }
+}
