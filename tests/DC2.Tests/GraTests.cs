@@ -63,7 +63,7 @@ namespace DC2.Tests
         {
             gosc = new GraczTcp("gosc");
             f.Czekaj(() => gosc.Sterowanie("ACCEPT#" + gra.ustawienia.wersja) && gosc.indeks == 1, 600, "accept");
-            f.Czekaj(() => !f.Kontrolka("server", "slot1").ukryta && ((C_Label)f.Kontrolka("server", "nick1")).napis == "gosc", 600, "guest slot " + string.Join("|", gosc.sterowanie) + " / " + string.Join("|", gosc.rozkazy) + " / " + string.Join("|", Czat()));
+            f.Czekaj(() => !f.Kontrolka("server", "slot1").ukryta && ((C_Label)f.Kontrolka("server", "nick1")).napis == "gosc", 600, "guest slot");
             Assert.Contains(Czat(), l => l.Contains("gosc join game"));
             Assert.False(f.Kontrolka("server", "procent1").ukryta);
 
@@ -71,6 +71,143 @@ namespace DC2.Tests
             gosc.Rozkaz("MENU#SYNCHEND#");
             f.Czekaj(() => f.Kontrolka("server", "procent1").ukryta, 600, "synch end");
             Assert.Equal("100%", ((C_Label)f.Kontrolka("server", "procent1")).napis);
+        }
+
+        GraczTcp Dolacz(string nick, int slot)
+        {
+            GraczTcp g = new GraczTcp(nick);
+            f.Czekaj(() => g.indeks == slot && !f.Kontrolka("server", "slot" + slot).ukryta, 600, nick + " joins");
+            return g;
+        }
+
+        void Wyjdz(GraczTcp g)
+        {
+            int slot = g.indeks;
+            g.Rozkaz("CORE#LEAVE#");
+            f.Czekaj(() => f.Kontrolka("server", "slot" + slot).ukryta, 600, "slot freed");
+            g.Dispose();
+        }
+
+        [Fact]
+        public void A04_GateRefusesANinthPlayerAndAnyoneWhileLocked()
+        {
+            C_Core.PobierzCore().Obsluga_menu(8);
+            Assert.True(C_Siec.PobierzSiec().serwer.brama.blokada);
+            Assert.True(f.Kontrolka("server", "start").enabled);
+            using (GraczTcp zablokowany = new GraczTcp("x", false))
+                f.Czekaj(() => zablokowany.Sterowanie("LOCK#"), 600, "LOCK");
+            C_Core.PobierzCore().Obsluga_menu(8);
+            Assert.False(C_Siec.PobierzSiec().serwer.brama.blokada);
+            Assert.False(f.Kontrolka("server", "start").enabled);
+
+            List<GraczTcp> pozostali = new List<GraczTcp>();
+            for (int i = 2; i < 8; i++) pozostali.Add(Dolacz("p" + i, i));
+            using (GraczTcp dziewiaty = new GraczTcp("p8", false))
+                f.Czekaj(() => dziewiaty.Sterowanie("FULL#"), 600, "FULL");
+            foreach (GraczTcp g in pozostali) Wyjdz(g);
+            Assert.Contains(Czat(), l => l.Contains("p7 left game"));
+            f.Czekaj(() => gosc.Odebral("7#CORE#LEAVE#"), 600, "leave reaches the others");
+        }
+
+        [Fact]
+        public void A05_LobbyChatReachesEveryPlayerWithTheSendersNick()
+        {
+            ((C_TextBox)f.Kontrolka("server", "textbox")).napis = "";
+            C_Core.PobierzCore().Obsluga_TextBoxa("czesc #wszystkim");
+            f.Czekaj(() => Czat().Contains("host: czesc wszystkim"), 600, "host chat");
+            Assert.True(gosc.Odebral("0#MENU#CHAT#czesc wszystkim#"));
+            gosc.Rozkaz("MENU#CHAT#witam#");
+            f.Czekaj(() => Czat().Contains("gosc: witam"), 600, "guest chat");
+        }
+
+        [Fact]
+        public void A06_SlotSettingsChangeOnEveryCopyAndKickRemovesAPlayer()
+        {
+            C_Kolory kolor = (C_Kolory)f.Kontrolka("server", "kolory0");
+            int przed = kolor.kolor;
+            C_Siec.PobierzSiec().klient.WyslijKolor(0 * 10 + 1);
+            f.Czekaj(() => kolor.kolor != przed, 600, "colour");
+            Assert.True(gosc.Odebral("0#MENU#KOLOR#0#1#"));
+            C_Siec.PobierzSiec().klient.WyslijKolor(0 * 10 + 0);
+            f.Czekaj(() => kolor.kolor == przed, 600, "colour back");
+
+            C_Flagi flaga = (C_Flagi)f.Kontrolka("server", "flagi1");
+            int flaga_przed = flaga.flaga;
+            gosc.Rozkaz("MENU#FLAGA#1#1#");
+            f.Czekaj(() => flaga.flaga != flaga_przed, 600, "team flag");
+
+            C_Location lokacja = (C_Location)f.Kontrolka("server", "startowisko0");
+            C_Siec.PobierzSiec().klient.WyslijStartowisko(0 * 10 + 1);
+            f.Czekaj(() => lokacja.lokacja == 2, 600, "location");
+            C_Siec.PobierzSiec().klient.WyslijStartowisko(0 * 10 + 0);
+            f.Czekaj(() => lokacja.lokacja == 1, 600, "location back");
+
+            gosc.Rozkaz("MENU#READY#1#");
+            f.Czekaj(() => ((C_CheckBox)f.Kontrolka("server", "check1")).zaznaczenie, 600, "ready");
+
+            GraczTcp trzeci = Dolacz("trzeci", 2);
+            C_Siec.PobierzSiec().klient.WyslijKick(2);
+            f.Czekaj(() => f.Kontrolka("server", "slot2").ukryta, 600, "kicked");
+            Assert.Contains(Czat(), l => l.Contains("trzeci was kicked out by host"));
+            f.Czekaj(() => gosc.Odebral("0#MENU#KICK#2#") && trzeci.Odebral("0#MENU#KICK#2#"), 600, "kick reaches the others");
+            trzeci.Dispose();
+        }
+
+        [Fact]
+        public void A07_HostsMapChoiceSelectsItOnEveryCopyAndReloadsThePreview()
+        {
+            C_Mapy mapy = (C_Mapy)f.Kontrolka("server", "mapy");
+            C_PodgladMapy podglad = (C_PodgladMapy)f.Kontrolka("server", "podgladmapy");
+            f.Czekaj(() => podglad.ZwrocLiczbeGraczy() == 2, 600, "duel preview");
+            C_Siec.PobierzSiec().klient.WyslijZaznaczMape(1);
+            f.Czekaj(() => mapy.Aktualna_mapa() == "quad" && podglad.ZwrocLiczbeGraczy() == 4, 600, "quad");
+            Assert.True(gosc.Odebral("0#MENU#MAPASELECT#1#"));
+            C_Siec.PobierzSiec().klient.WyslijZaznaczMape(0);
+            f.Czekaj(() => mapy.Aktualna_mapa() == "duel" && podglad.ZwrocLiczbeGraczy() == 2, 600, "duel");
+        }
+
+        void OdmowaStartu(string komunikat)
+        {
+            int ile = Czat().Count(l => l == "host: " + komunikat);
+            C_Core.PobierzCore().Startowanie();
+            f.Czekaj(() => Czat().Count(l => l == "host: " + komunikat) > ile, 600, komunikat);
+            Assert.False(gosc.Odebral("0#CORE#START#"));
+        }
+
+        [Fact]
+        public void A08_StartIsRefusedUntilEveryRuleIsMet()
+        {
+            GraczTcp czwarty = Dolacz("czwarty", 2);
+            OdmowaStartu("no all players are synchronized");
+            Wyjdz(czwarty);
+
+            OdmowaStartu("no all players are ready");
+            C_Siec.PobierzSiec().klient.WyslijReady(0);
+            f.Czekaj(() => ((C_CheckBox)f.Kontrolka("server", "check0")).zaznaczenie, 600, "host ready");
+
+            C_Kolory kolor1 = (C_Kolory)f.Kontrolka("server", "kolory1");
+            int kolor_gosc = kolor1.kolor;
+            kolor1.kolor = ((C_Kolory)f.Kontrolka("server", "kolory0")).kolor;
+            OdmowaStartu("players have to have different colours");
+            kolor1.kolor = kolor_gosc;
+
+            C_Location lokacja1 = (C_Location)f.Kontrolka("server", "startowisko1");
+            lokacja1.Ustaw(1);
+            OdmowaStartu("players have to have different localizations");
+            lokacja1.Ustaw(3);
+            OdmowaStartu("no all players have localization corrected with selected map");
+            lokacja1.Ustaw(2);
+
+            C_Flagi flaga1 = (C_Flagi)f.Kontrolka("server", "flagi1");
+            int flaga_gosc = flaga1.flaga;
+            flaga1.flaga = ((C_Flagi)f.Kontrolka("server", "flagi0")).flaga;
+            OdmowaStartu("need at least 2 teams");
+            flaga1.flaga = flaga_gosc;
+
+            C_Core.PobierzCore().Obsluga_menu(8);
+            C_Core.PobierzCore().Startowanie();
+            f.Czekaj(() => gosc.Odebral("0#CORE#START#"), 600, "START");
+            Assert.Contains("host: OK", Czat());
         }
     }
 }

@@ -39,7 +39,7 @@ namespace DC2.Tests
                 if (i % 10 != 0) gra.SuppressDraw();
                 gra.RunOneFrame();
             }
-            Assert.True(warunek(), "not reached: " + opis);
+            Assert.True(warunek(), "not reached: " + opis + "; console: " + string.Join(" | ", Refleksja.Pole<Array>(C_Konsola.PobierzKonsole(), "wpisy").Cast<object>().Select(w => Refleksja.Pole<string>(w, "tresc")).Where(t => t != "")));
         }
 
         public void Klatki(int ile)
