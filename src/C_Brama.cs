@@ -27,6 +27,10 @@ namespace DC2 {
                 // A fresh socket each start, since Zakoncz closes the old one and a closed socket
                 // cannot listen again.
                 soket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                // Binds all local IPv4 addresses on port 8888 before returning, so the host's own
+                // client, which connects right after, finds the gate listening.
+                soket.Bind(new IPEndPoint(0, 8888));
+                soket.Listen(100);
                 watek_obslugi = new Thread(ObslugaBramy);
                 dziala = true;
                 blokada = false;
@@ -36,7 +40,6 @@ namespace DC2 {
             catch {
                 watek_obslugi = null;
                 dziala = false;
-                watek_obslugi.Abort();
                 return false;
             }
         }
@@ -59,8 +62,6 @@ namespace DC2 {
         //główny kod obsługi bramy sieciowej
         private void ObslugaBramy() {
             Socket nowe_polaczenie = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            // Binds all local IPv4 addresses on port 8888.
-            soket.Bind(new IPEndPoint(0, 8888));
 
             do {
                 soket.Listen(100);

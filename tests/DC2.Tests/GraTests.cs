@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace DC2.Tests
@@ -208,6 +209,159 @@ namespace DC2.Tests
             C_Core.PobierzCore().Startowanie();
             f.Czekaj(() => gosc.Odebral("0#CORE#START#"), 600, "START");
             Assert.Contains("host: OK", Czat());
+        }
+
+        List<C_Unit> Jednostki(int kolor = -2)
+        {
+            lock (potyczka.jednostki.jednostki)
+                return potyczka.jednostki.jednostki.Values.Where(j => kolor == -2 || j.kolor == kolor).ToList();
+        }
+
+        int Indeks(C_Unit jednostka)
+        {
+            lock (potyczka.jednostki.jednostki)
+                return potyczka.jednostki.jednostki.First(p => p.Value == jednostka).Key;
+        }
+
+        int MojKolor { get { return potyczka.gracze[potyczka.moj_indeks].kolor; } }
+
+        [Fact]
+        public void B01_SkirmishStartLandsEachPlayersBaseAtItsStart()
+        {
+            f.Czekaj(() => gra.stan_gry == E_StanGry.Potyczka && Jednostki().Count > 0, 600, "skirmish");
+            Assert.Equal("potyczka", gra.menu.aktualnyekran);
+            Assert.True(potyczka.graja[0] && potyczka.graja[1]);
+            Assert.False(potyczka.graja[2]);
+            Assert.Equal(2, Jednostki().Count(j => j is J_SlupBazy));
+            Assert.Equal(4, Jednostki().Count(j => j is J_DropShip));
+            Point start = potyczka.mapa.startowiska[potyczka.gracze[0].startowisko];
+            Assert.Equal(new Point(12, 12), start);
+            Assert.True(Math.Abs(potyczka.kamera.pozycja.X + 16 - start.X) <= 16 && Math.Abs(potyczka.kamera.pozycja.Y + 12 - start.Y) <= 12);
+
+            f.Czekaj(() => Jednostki().Count(j => j is J_DropShip) == 0, 5000, "drop ships gone");
+            for (int i = 0; i < 2; i++)
+            {
+                int kolor = potyczka.gracze[i].kolor;
+                Point s = potyczka.mapa.startowiska[potyczka.gracze[i].startowisko];
+                List<C_Unit> swoje = Jednostki(kolor);
+                Assert.Single(swoje, j => j is J_Exploiter);
+                Assert.Equal(2, swoje.Count(j => j is J_Trooper));
+                Assert.Single(swoje, j => j is J_Commander);
+                Assert.Single(swoje, j => j is J_ExoCenter);
+                Assert.All(swoje, j => Assert.True(Math.Abs(j.PozycjaP.X - s.X) <= 6 && Math.Abs(j.PozycjaP.Y - s.Y) <= 8, j.GetType().Name + " " + j.PozycjaP));
+            }
+        }
+
+        /// <summary>
+        /// Sets the mouse as C_Mysz saw it over the last two frames: at (x, y), the left button
+        /// down before (poprzednio) and now (teraz). The caller then runs the handler directly,
+        /// since a frame would read the real mouse again.
+        /// </summary>
+        static void Mysz(int x, int y, bool poprzednio, bool teraz, bool prawy_poprzednio = false)
+        {
+            Func<bool, ButtonState> b = w => w ? ButtonState.Pressed : ButtonState.Released;
+            C_Mysz mysz = C_Mysz.PobierzMysz();
+            MouseState stary = new MouseState(x, y, 0, b(poprzednio), ButtonState.Released, b(prawy_poprzednio), ButtonState.Released, ButtonState.Released);
+            Refleksja.Ustaw(mysz, "stary_stan", stary);
+            Refleksja.Ustaw(mysz, "pres_stan", stary);
+            Refleksja.Ustaw(mysz, "stan", new MouseState(x, y, 0, b(teraz), ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
+        }
+
+        static void KlikNaPolu(Point pole)
+        {
+            C_Potyczka p = C_Potyczka.PobierzPotyczke();
+            int x = (pole.X - p.kamera.pozycja.X) * 32 + 16, y = (pole.Y - p.kamera.pozycja.Y) * 32 + 16;
+            Mysz(x, y, true, false);
+            p.interakcja.Obsluga();
+        }
+
+        [Fact]
+        public void B02_ExploiterSentToAnEruptingDepositMinesItUntilStopped()
+        {
+            C_Gracz ja = potyczka.gracze[potyczka.moj_indeks];
+            J_Exploiter exploiter = (J_Exploiter)Jednostki(MojKolor).Single(j => j is J_Exploiter);
+            O_Petra7 zloze = (O_Petra7)potyczka.mapa.ZlozeZPozycji(new Point(18, 14));
+            f.Czekaj(() => zloze.stan == 1, 600, "eruption");
+
+            potyczka.obslugarozkazow.WyslijIdz(Indeks(exploiter), zloze.PozycjaP);
+            f.Czekaj(() => exploiter.ile_zarabia > 0, 3000, "mining starts");
+            Assert.True(Math.Abs(exploiter.PozycjaP.X - 18) <= 1 && Math.Abs(exploiter.PozycjaP.Y - 14) <= 1);
+            Assert.Equal(zloze.nasycenie, exploiter.ile_zarabia);
+            f.Czekaj(() => ja.przyrost == exploiter.ile_zarabia, 100, "income shown");
+
+            int petra_przed = ja.perta7, zloze_przed = zloze.wielkosc;
+            f.Czekaj(() => zloze_przed - zloze.wielkosc >= 2 * zloze.nasycenie, 1000, "two loads");
+            Assert.True(ja.perta7 - petra_przed >= zloze_przed - zloze.wielkosc);
+
+            potyczka.obslugarozkazow.WyslijZatrzymajWydobycie(Indeks(exploiter));
+            f.Czekaj(() => exploiter.ile_zarabia == 0, 300, "mining stops");
+            int zostalo = zloze.wielkosc;
+            f.Klatki(200);
+            Assert.Equal(zostalo, zloze.wielkosc);
+            Assert.Equal(0, ja.przyrost);
+        }
+
+        [Fact]
+        public void B03_ClickSelectsAUnitAndAClickOnAFreeTileWalksItRoundTheWall()
+        {
+            J_Trooper trooper = (J_Trooper)Jednostki(MojKolor).First(j => j is J_Trooper);
+            KlikNaPolu(trooper.PozycjaP);
+            Assert.Equal(new List<int> { Indeks(trooper) }, potyczka.interakcja.zaznaczone);
+            Assert.True(trooper.zaznaczona);
+            Assert.False(f.Kontrolka("potyczka", "szturm").ukryta);
+            Assert.Equal("Trooper", ((C_Label)f.Kontrolka("potyczka", "opis")).napis);
+
+            // The wall runs along y 30 from x 24 to 39, and along x 32 from y 22 to 29.
+            potyczka.kamera.pozycja = new Point(16, 14);
+            Point cel = new Point(33, 24);
+            KlikNaPolu(cel);
+            bool przez_mur = false;
+            f.Czekaj(() =>
+            {
+                przez_mur |= potyczka.mapa.pola[trooper.PozycjaP.X, trooper.PozycjaP.Y].blokada;
+                return trooper.PozycjaP == cel;
+            }, 8000, "trooper at target");
+            Assert.False(przez_mur);
+
+            potyczka.obslugarozkazow.WyslijIdz(Indeks(trooper), new Point(33, 10));
+            f.Czekaj(() => trooper.PozycjaP.Y < 22, 3000, "walking");
+            potyczka.obslugarozkazow.WyslijZatrzymajSie(Indeks(trooper));
+            f.Klatki(200);
+            Point stoi = trooper.PozycjaP;
+            f.Klatki(200);
+            Assert.Equal(stoi, trooper.PozycjaP);
+            Assert.NotEqual(new Point(33, 10), stoi);
+        }
+
+        [Fact]
+        public void B04_BuyingOnTheBuildTabSpendsPetra7AndTheExoCenterBuildsAnExploiter()
+        {
+            C_Gracz ja = potyczka.gracze[potyczka.moj_indeks];
+            ja.perta7 = 5000;
+            ((C_Zakladki)f.Kontrolka("potyczka", "zakladki")).PokazZakladke(1);
+            C_ButtonIconPanel kup = (C_ButtonIconPanel)f.Kontrolka("potyczka", "b_exploiter");
+            kup.UstawFokus(true);
+            Mysz((int)kup.pozycja.X + 5, (int)kup.pozycja.Y + 5, true, false);
+            kup.Czynnosc();
+            Assert.Equal(1, kup.ilosc);
+            Assert.Equal(3500, ja.perta7);
+            Mysz((int)kup.pozycja.X + 5, (int)kup.pozycja.Y + 5, false, false, true);
+            kup.Czynnosc();
+            Assert.Equal(0, kup.ilosc);
+            Assert.Equal(5000, ja.perta7);
+            Mysz((int)kup.pozycja.X + 5, (int)kup.pozycja.Y + 5, true, false);
+            kup.Czynnosc();
+            kup.UstawFokus(false);
+
+            List<C_Unit> byly = Jednostki(MojKolor).Where(j => j is J_Exploiter).ToList();
+            J_ExoCenter exo = (J_ExoCenter)Jednostki(MojKolor).Single(j => j is J_ExoCenter);
+            potyczka.interakcja.ZbudujJednostki();
+            Assert.Equal(0, kup.ilosc);
+            f.Czekaj(() => Jednostki(MojKolor).Count(j => j is J_Exploiter) == byly.Count + 1, 2000, "new exploiter");
+            J_Exploiter nowy = (J_Exploiter)Jednostki(MojKolor).Single(j => j is J_Exploiter && !byly.Contains(j));
+            f.Czekaj(() => !Refleksja.Pole<bool>(nowy, "wychodzi"), 600, "walks out");
+            Assert.Equal(new Point(exo.PozycjaP.X - 2, exo.PozycjaP.Y - 1), nowy.PozycjaP);
+            Assert.Equal(new Vector2(nowy.PozycjaP.X * 32 + 16, nowy.PozycjaP.Y * 32 + 16), nowy.pozycja);
         }
     }
 }

@@ -26,6 +26,8 @@ namespace DC2.Tests
             // Maps/ is read from the working directory, Content/ from the program's folder.
             Directory.SetCurrentDirectory(AppContext.BaseDirectory);
             gra = new Game1();
+            // Frames run back to back instead of waiting for the 60 Hz step.
+            gra.IsFixedTimeStep = false;
             gra.RunOneFrame();
         }
 
@@ -39,7 +41,7 @@ namespace DC2.Tests
                 if (i % 10 != 0) gra.SuppressDraw();
                 gra.RunOneFrame();
             }
-            Assert.True(warunek(), "not reached: " + opis + "; console: " + string.Join(" | ", Refleksja.Pole<Array>(C_Konsola.PobierzKonsole(), "wpisy").Cast<object>().Select(w => Refleksja.Pole<string>(w, "tresc")).Where(t => t != "")));
+            Assert.True(warunek(), "not reached: " + opis + "; console: " + string.Join(" | ", Refleksja.Pole<Array>(C_Konsola.PobierzKonsole(), "wpisy").Cast<object>().Select(w => Refleksja.Pole<string>(w, "tresc")).Where(t => t != "").Select(t => t.Length > 60 ? t.Substring(0, 60) : t).Reverse().Take(12)));
         }
 
         public void Klatki(int ile)
@@ -102,6 +104,10 @@ namespace DC2.Tests
         Thread watek;
         volatile bool dziala;
         int numer;
+        // Markers are unique across every player of the run, since replayed history holds the
+        // batches of those who had the slot before.
+        static int znaczniki;
+        int znacznik;
         string nick;
         public volatile int indeks = -1;
         public readonly ConcurrentQueue<string> sterowanie = new ConcurrentQueue<string>();
@@ -138,20 +144,22 @@ namespace DC2.Tests
             soket.Send(Encoding.ASCII.GetBytes(numer++ + "%" + paczka + "%~"));
         }
 
-        void OdpowiedzPaczka()
+        /// <summary>
+        /// Sends the queued commands with a numbered NOPE marker. The host keeps one batch per
+        /// player until it broadcasts, so the next batch goes out only once the marker has come
+        /// back in a broadcast.
+        /// </summary>
+        void WyslijPaczke()
         {
             string paczka = "";
             while (do_wyslania.TryDequeue(out string r)) paczka += indeks + "#" + r + "^";
-            if (paczka == "") paczka = indeks + "#NOPE#NOPE#^";
-            Wyslij(paczka);
+            znacznik = Interlocked.Increment(ref znaczniki);
+            Wyslij(paczka + indeks + "#NOPE#" + znacznik + "#^");
         }
 
         void Petla(bool odpowiada)
         {
             string bufor = "";
-            // Batches replayed to a new player (PRZEWIN n) are history: answering each would
-            // overwrite the greeting at the host before it is broadcast.
-            int pomin = 0;
             byte[] dane = new byte[65536];
             try
             {
@@ -169,19 +177,20 @@ namespace DC2.Tests
                         if (pakiet[0] == "-1")
                         {
                             sterowanie.Enqueue(pakiet[1]);
-                            if (pakiet[1].StartsWith("PRZEWIN#")) pomin = Convert.ToInt32(pakiet[1].Split('#')[1]);
                             if (pakiet[1].StartsWith("UST#") && odpowiada)
                             {
                                 indeks = Convert.ToInt32(pakiet[1].Split('#')[1]);
                                 Rozkaz("CORE#WIT#" + nick + "#");
-                                OdpowiedzPaczka();
+                                WyslijPaczke();
                             }
                         }
                         else
                         {
                             lock (rozkazy) rozkazy.AddRange(pakiet[1].Split('^'));
-                            if (pomin > 0) pomin--;
-                            else if (odpowiada) OdpowiedzPaczka();
+                            if (odpowiada && pakiet[1].Contains(indeks + "#NOPE#" + znacznik + "#"))
+                            {
+                                WyslijPaczke();
+                            }
                         }
                     }
                 }
