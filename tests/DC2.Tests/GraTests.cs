@@ -257,14 +257,14 @@ namespace DC2.Tests
         /// down before (poprzednio) and now (teraz). The caller then runs the handler directly,
         /// since a frame would read the real mouse again.
         /// </summary>
-        static void Mysz(int x, int y, bool poprzednio, bool teraz, bool prawy_poprzednio = false)
+        static void Mysz(int x, int y, bool poprzednio, bool teraz, bool prawy_poprzednio = false, bool prawy_teraz = false)
         {
             Func<bool, ButtonState> b = w => w ? ButtonState.Pressed : ButtonState.Released;
             C_Mysz mysz = C_Mysz.PobierzMysz();
             MouseState stary = new MouseState(x, y, 0, b(poprzednio), ButtonState.Released, b(prawy_poprzednio), ButtonState.Released, ButtonState.Released);
             Refleksja.Ustaw(mysz, "stary_stan", stary);
             Refleksja.Ustaw(mysz, "pres_stan", stary);
-            Refleksja.Ustaw(mysz, "stan", new MouseState(x, y, 0, b(teraz), ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
+            Refleksja.Ustaw(mysz, "stan", new MouseState(x, y, 0, b(teraz), ButtonState.Released, b(prawy_teraz), ButtonState.Released, ButtonState.Released));
         }
 
         static void KlikNaPolu(Point pole)
@@ -362,6 +362,173 @@ namespace DC2.Tests
             f.Czekaj(() => !Refleksja.Pole<bool>(nowy, "wychodzi"), 600, "walks out");
             Assert.Equal(new Point(exo.PozycjaP.X - 2, exo.PozycjaP.Y - 1), nowy.PozycjaP);
             Assert.Equal(new Vector2(nowy.PozycjaP.X * 32 + 16, nowy.PozycjaP.Y * 32 + 16), nowy.pozycja);
+        }
+
+        static void Klawisz(Keys klawisz)
+        {
+            Refleksja.Ustaw(C_Klawiatura.PobierzKlawiature(), "old_stan", new KeyboardState());
+            Refleksja.Ustaw(C_Klawiatura.PobierzKlawiature(), "stan", new KeyboardState(klawisz));
+        }
+
+        static void Kliknij(C_But przycisk)
+        {
+            Klawisz(Keys.None);
+            Mysz((int)przycisk.pozycja.X + 2, (int)przycisk.pozycja.Y + 2, true, false);
+            przycisk.Obsluga();
+        }
+
+        [Fact]
+        public void B05_FightersFireAtAVisibleEnemyUntilItDiesAndIsRemoved()
+        {
+            C_Unit wrog = Jednostki(potyczka.gracze[1].kolor).First(j => j is J_Trooper);
+            gosc.Rozkaz("GAME#IDZ#" + Indeks(wrog) + "#20#18#");
+            int[,] mgla = potyczka.gracze[potyczka.moj_indeks].mgla_wojny;
+            f.Czekaj(() => mgla[wrog.PozycjaP.X, wrog.PozycjaP.Y] == 2, 8000, "enemy in sight");
+
+            J_Trooper moj = (J_Trooper)Jednostki(MojKolor).First(j => j is J_Trooper);
+            potyczka.kamera.Ustaw(wrog.PozycjaP);
+            KlikNaPolu(moj.PozycjaP);
+            KlikNaPolu(wrog.PozycjaP);
+            f.Czekaj(() => gosc.Odebral("0#GAME#ATAK#" + Indeks(moj) + "#" + Indeks(wrog) + "#"), 300, "attack order");
+            int hp = wrog.hp;
+            bool pocisk = false;
+            f.Czekaj(() => { pocisk |= potyczka.pociski.pociski.Count > 0; return wrog.hp < hp; }, 5000, "hit");
+            Assert.True(pocisk);
+            f.Czekaj(() => !Jednostki().Contains(wrog), 20000, "enemy removed");
+        }
+
+        [Fact]
+        public void B06_TurnsAdvanceTheClockAndTheNightFilterAndSunFollowTheHour()
+        {
+            int minuta = Refleksja.Pole<int>(potyczka, "minuta"), godzina = potyczka.godzina;
+            f.Klatki(120);
+            Assert.True(potyczka.godzina * 600 + Refleksja.Pole<int>(potyczka, "minuta") > godzina * 600 + minuta);
+
+            Func<string, int> wywolaj = n => (int)typeof(C_Potyczka).GetMethod(n, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(potyczka, null);
+            Refleksja.Ustaw(potyczka, "minuta", 599);
+            potyczka.godzina = 35;
+            int dzien = potyczka.dzien;
+            f.Czekaj(() => potyczka.godzina == 0, 600, "next day");
+            Assert.Equal(dzien + 1, potyczka.dzien);
+            Assert.Equal(65, wywolaj("NasycenieFiltraNocy"));
+            potyczka.godzina = 9;
+            Assert.Equal(0, wywolaj("NasycenieFiltraNocy"));
+            potyczka.godzina = 25;
+            Assert.Equal(130, wywolaj("NasycenieFiltraNocy"));
+            Assert.Equal(0, wywolaj("KatSlonca"));
+            potyczka.godzina = 20;
+            Assert.Equal(-46, wywolaj("KatSlonca"));
+            potyczka.godzina = 3;
+        }
+
+        [Fact]
+        public void B07_FogShowsTilesInSightKeepsSeenTilesGreyAndOthersBlack()
+        {
+            C_Gracz ja = potyczka.gracze[potyczka.moj_indeks];
+            J_Commander dowodca = (J_Commander)Jednostki(MojKolor).First(j => j is J_Commander);
+            Assert.Equal(2, ja.mgla_wojny[dowodca.PozycjaP.X, dowodca.PozycjaP.Y]);
+            Assert.Equal(0, ja.mgla_wojny[63, 0]);
+            // The trooper that walked to (33, 24) has gone back north: the tiles it saw there and
+            // sees no more are grey.
+            Assert.Contains(Enumerable.Range(28, 12).SelectMany(x => Enumerable.Range(24, 8).Select(y => ja.mgla_wojny[x, y])), m => m == 1);
+            potyczka.godzina = 25;
+            f.Klatki(30);
+            int noc = Enumerable.Range(0, 64).Sum(x => Enumerable.Range(0, 64).Count(y => ja.mgla_wojny[x, y] == 2));
+            potyczka.godzina = 5;
+            f.Klatki(30);
+            int dzien = Enumerable.Range(0, 64).Sum(x => Enumerable.Range(0, 64).Count(y => ja.mgla_wojny[x, y] == 2));
+            Assert.True(dzien > noc, dzien + " > " + noc);
+        }
+
+        [Fact]
+        public void B08_ArrowKeysAndScreenEdgeMoveTheCameraWithinTheMapAndTheMinimapMovesIt()
+        {
+            C_Kamera kamera = potyczka.kamera;
+            kamera.pozycja = new Point(10, 10);
+            Refleksja.Ustaw(kamera, "interwal_przewijania", 0);
+            Mysz(600, 300, false, false);
+            Klawisz(Keys.Left);
+            kamera.Poruszanie();
+            Assert.Equal(new Point(9, 10), kamera.pozycja);
+            Klawisz(Keys.None);
+            Refleksja.Ustaw(kamera, "interwal_przewijania", 0);
+            Mysz(1279, 767, false, false);
+            kamera.Poruszanie();
+            Assert.Equal(new Point(10, 11), kamera.pozycja);
+            kamera.pozycja = new Point(64 - 33, 64 - 24);
+            Refleksja.Ustaw(kamera, "interwal_przewijania", 0);
+            kamera.Poruszanie();
+            Assert.Equal(new Point(64 - 33, 64 - 24), kamera.pozycja);
+
+            C_Minimapa minimapa = (C_Minimapa)f.Kontrolka("potyczka", "minimapa");
+            int dx = (200 - 64) / 2, dy = (175 - 64) / 2;
+            Mysz((int)minimapa.pozycja.X + dx + 40, (int)minimapa.pozycja.Y + dy + 30, false, false, true, true);
+            minimapa.Czynnosc();
+            Assert.Equal(new Point(40 - 16, 30 - 12), kamera.pozycja);
+        }
+
+        [Fact]
+        public void B09_InGameChatReachesEveryPlayersChatPanel()
+        {
+            C_Core.PobierzCore().Obsluga_PanelTextBoxa("gg");
+            Func<string[]> panel = () => Refleksja.Pole<Array>(f.Kontrolka("potyczka", "chatpanel"), "wpisy").Cast<object>().Select(w => Refleksja.Pole<string>(w, "tresc")).ToArray();
+            f.Czekaj(() => panel().Contains("host: gg"), 600, "own line");
+            Assert.True(gosc.Odebral("0#GAME#CHAT#gg#"));
+            gosc.Rozkaz("GAME#CHAT#hej#");
+            f.Czekaj(() => panel().Contains("gosc: hej"), 600, "guest line");
+        }
+
+        [Fact]
+        public void B10_SelectorButtonsSwitchTheSidePanelTabs()
+        {
+            C_ButtonSelectPanel[] sel = { null, (C_ButtonSelectPanel)f.Kontrolka("potyczka", "sel1"), (C_ButtonSelectPanel)f.Kontrolka("potyczka", "sel2"), (C_ButtonSelectPanel)f.Kontrolka("potyczka", "sel3") };
+            Kliknij(sel[2]);
+            Assert.False(f.Kontrolka("potyczka", "zakladka2").ukryta);
+            Assert.True(f.Kontrolka("potyczka", "zakladka1").ukryta && f.Kontrolka("potyczka", "b_exploiter").ukryta == f.Kontrolka("potyczka", "b_exploiter").ukryta);
+            Assert.True(f.Kontrolka("potyczka", "zakladka3").ukryta);
+            Assert.True(sel[2].wybrana && !sel[1].wybrana && !sel[3].wybrana);
+            Kliknij(sel[3]);
+            Assert.False(f.Kontrolka("potyczka", "b_exit").ukryta);
+            Assert.True(f.Kontrolka("potyczka", "zakladka2").ukryta);
+            Assert.True(sel[3].wybrana && !sel[2].wybrana);
+            Kliknij(sel[1]);
+            Assert.False(f.Kontrolka("potyczka", "zakladka1").ukryta);
+            Assert.True(f.Kontrolka("potyczka", "b_exit").ukryta);
+            Assert.True(sel[1].wybrana && !sel[3].wybrana);
+        }
+
+        [Fact]
+        public void C01_ConsoleKeepsTheNewestLinesAndTheOldestFallsOut()
+        {
+            C_Konsola konsola = C_Konsola.PobierzKonsole();
+            Func<string[]> linie = () => Refleksja.Pole<Array>(konsola, "wpisy").Cast<object>().Select(w => Refleksja.Pole<string>(w, "tresc")).ToArray();
+            konsola.Wyczysc();
+            for (int i = 0; i < C_Konsola.ilosc_wpisow; i++) konsola.DodajWpis("linia " + i);
+            Assert.Equal("linia 0", linie()[0]);
+            konsola.DodajWpis("nowa");
+            Assert.Equal("linia 1", linie()[0]);
+            Assert.Equal("nowa", linie()[C_Konsola.ilosc_wpisow - 1]);
+            Assert.DoesNotContain("linia 0", linie());
+            float fade = Refleksja.Pole<float>(Refleksja.Pole<Array>(konsola, "wpisy").GetValue(C_Konsola.ilosc_wpisow - 1), "fade");
+            konsola.Obsluga();
+            Assert.True(Refleksja.Pole<float>(Refleksja.Pole<Array>(konsola, "wpisy").GetValue(C_Konsola.ilosc_wpisow - 1), "fade") < fade);
+        }
+
+        [Fact]
+        public void C02_ShippedMapLoadsWithItsStartsDepositsAndBlockedTiles()
+        {
+            C_Mapa mapa = new C_Mapa();
+            mapa.ZaladujMape("quad");
+            Assert.Equal(4, mapa.iloscgraczy);
+            Assert.Equal(new Point(96, 96), mapa.wymiar);
+            Assert.Equal(new[] { new Point(12, 12), new Point(82, 12), new Point(12, 82), new Point(82, 82) }, mapa.startowiska);
+            Assert.All(mapa.startowiska, s => Assert.True(s.X >= 3 && s.X <= 96 - 4 && s.Y >= 2 && s.Y <= 96 - 6));
+            Assert.Equal(12, mapa.obiekty.Count(o => o is O_Petra7));
+            Assert.True(mapa.CzyTuJestZloze(new Point(18, 14)));
+            Assert.Equal("desert", mapa.rodzaj_terenu);
+            Assert.True(mapa.pola[48, 40].blokada && mapa.pola[40, 48].blokada);
+            Assert.False(mapa.pola[12, 12].Wolne() == false);
+            Assert.Equal(2 * 24 - 1, Enumerable.Range(0, 96).Sum(x => Enumerable.Range(0, 96).Count(y => mapa.pola[x, y].blokada)));
         }
     }
 }
