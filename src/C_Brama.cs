@@ -67,9 +67,10 @@ namespace DC2 {
                 soket.Listen(100);
                 try {
                     // A failed Accept is swallowed and the loop goes on to reply using the
-                    // previous connection object.
+                    // previous connection object, unless Zakoncz closed the gate: Thread.Abort
+                    // does not stop this thread on .NET, so it leaves here.
                     nowe_polaczenie = soket.Accept();
-                } catch { }
+                } catch { if (!dziala) break; }
                 
 
                 //jezeli brama nie zablokowana na stałe (runda w toku)

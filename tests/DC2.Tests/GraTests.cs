@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -529,6 +533,89 @@ namespace DC2.Tests
             Assert.True(mapa.pola[48, 40].blokada && mapa.pola[40, 48].blokada);
             Assert.False(mapa.pola[12, 12].Wolne() == false);
             Assert.Equal(2 * 24 - 1, Enumerable.Range(0, 96).Sum(x => Enumerable.Range(0, 96).Count(y => mapa.pola[x, y].blokada)));
+        }
+
+        [Fact]
+        public void Y01_HostsMenuClosesTheServerForEveryone()
+        {
+            C_Core.PobierzCore().Obsluga_menu(7);
+            f.Czekaj(() => gosc.Sterowanie("CLOSE#"), 300, "CLOSE");
+            f.Czekaj(() => gra.menu.aktualnyekran == "net", 300, "host back on net");
+            Assert.False(C_Siec.PobierzSiec().czy_serwer || C_Siec.PobierzSiec().czy_klient);
+            gosc.Dispose();
+        }
+
+        /// <summary>
+        /// Joins a server played by the test on 8888; it answers with the control packets given.
+        /// </summary>
+        Socket DolaczDoSerwera(TcpListener serwer, params string[] sterowanie)
+        {
+            ((C_TextBox)f.Kontrolka("net", "ip")).napis = "127.0.0.1";
+            ((C_TextBox)f.Kontrolka("net", "nick")).napis = "gracz";
+            Task<Socket> przyjety = serwer.AcceptSocketAsync();
+            C_Core.PobierzCore().Obsluga_menu(6);
+            Socket soket = przyjety.Result;
+            foreach (string s in sterowanie) soket.Send(Encoding.ASCII.GetBytes("-1%" + s + "%~"));
+            return soket;
+        }
+
+        [Fact]
+        public void Y02_JoiningServerOfAnotherVersionShowsWrongVersionThenTheConnectionIsLost()
+        {
+            TcpListener serwer = new TcpListener(IPAddress.Loopback, 8888);
+            serwer.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            serwer.Start();
+            try
+            {
+                Socket soket = DolaczDoSerwera(serwer, "ACCEPT#ALPHA 1.99#");
+                C_Label blad = (C_Label)f.Kontrolka("server_temp", "blad");
+                f.Czekaj(() => blad.napis == "Wrong version", 300, "wrong version");
+                f.Czekaj(() => gra.menu.aktualnyekran == "server_error", 600, "error screen");
+                Assert.Equal("connection lost", ((C_Label)f.Kontrolka("server_error", "blad")).napis);
+                f.Czekaj(() => gra.menu.aktualnyekran == "net", 600, "timer back to net");
+                soket.Close();
+
+                soket = DolaczDoSerwera(serwer, "UST#1#", "PRZEWIN#0#", "ACCEPT#" + gra.ustawienia.wersja + "#");
+                f.Czekaj(() => C_Siec.PobierzSiec().klient.moj_indeks == 1 && gra.menu.aktualnyekran == "server", 300, "joined");
+                soket.Send(Encoding.ASCII.GetBytes("-1%CLOSE#%~"));
+                f.Czekaj(() => gra.menu.aktualnyekran == "server_error", 300, "closed");
+                Assert.Equal("server closed", ((C_Label)f.Kontrolka("server_error", "blad")).napis);
+                f.Czekaj(() => gra.menu.aktualnyekran == "net", 600, "timer back to net");
+                soket.Close();
+
+                soket = DolaczDoSerwera(serwer, "UST#1#", "PRZEWIN#0#");
+                f.Czekaj(() => gra.menu.aktualnyekran == "server", 300, "joined again");
+                soket.LingerState = new LingerOption(true, 0);
+                soket.Close();
+                f.Czekaj(() => gra.menu.aktualnyekran == "server_error", 600, "lost");
+                Assert.Equal("connection lost", ((C_Label)f.Kontrolka("server_error", "blad")).napis);
+            }
+            finally
+            {
+                serwer.Stop();
+            }
+        }
+
+        [Fact]
+        public void Z01_OptionsExitAsksNoReturnsAndYesEndsTheGame()
+        {
+            C_zakladka3E pytanie = (C_zakladka3E)f.Kontrolka("potyczka", "zakladka3e");
+            ((C_Zakladki)f.Kontrolka("potyczka", "zakladki")).PokazZakladke(3);
+            Kliknij((C_But)f.Kontrolka("potyczka", "b_exit"));
+            Assert.False(pytanie.ukryta || f.Kontrolka("potyczka", "b_exit_yes").ukryta);
+            Assert.True(f.Kontrolka("potyczka", "b_exit").ukryta);
+            Kliknij((C_But)f.Kontrolka("potyczka", "b_exit_no"));
+            Assert.True(pytanie.ukryta);
+            Assert.False(f.Kontrolka("potyczka", "b_exit").ukryta);
+            Assert.False(Refleksja.Pole<bool>(gra, "_shouldExit"));
+
+            Kliknij((C_But)f.Kontrolka("potyczka", "b_exit"));
+            Kliknij((C_But)f.Kontrolka("potyczka", "b_exit_yes"));
+            Assert.True(Refleksja.Pole<bool>(gra, "_shouldExit"));
+
+            Refleksja.Ustaw(gra, "_shouldExit", false);
+            C_Core.PobierzCore().Obsluga_menu(2);
+            Assert.True(Refleksja.Pole<bool>(gra, "_shouldExit"));
         }
     }
 }
