@@ -382,6 +382,42 @@ namespace DC2.Tests
         }
 
         [Fact]
+        public void B03b_DragRectangleSelectsOwnUnitsInsideIt()
+        {
+            List<C_Unit> swoje = Jednostki(MojKolor).Where(j => j.pozycja.X >= 2 && j.pozycja.Y >= 2 && j.pozycja.X <= 22 * 32 + 31 && j.pozycja.Y <= 22 * 32 + 31).ToList();
+            List<C_Unit> poza = Jednostki(MojKolor).Except(swoje).ToList();
+            potyczka.kamera.pozycja = new Point(0, 0);
+            MouseState poczatek = new MouseState(2, 2, 0, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released);
+            C_Mysz mysz = C_Mysz.PobierzMysz();
+            Refleksja.Ustaw(mysz, "pres_stan", poczatek);
+            Refleksja.Ustaw(mysz, "stary_stan", new MouseState(22 * 32 + 31, 22 * 32 + 31, 0, ButtonState.Pressed, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
+            Refleksja.Ustaw(mysz, "stan", new MouseState(22 * 32 + 31, 22 * 32 + 31, 0, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
+            potyczka.interakcja.Obsluga();
+            Assert.True(swoje.Count(j => j is P_Jednostka) >= 2 && poza.Count(j => j is J_Trooper) == 1);
+            Assert.Equal(swoje.Select(Indeks).OrderBy(i => i), potyczka.interakcja.zaznaczone.OrderBy(i => i));
+        }
+
+        [Fact]
+        public void B04b_CommandersDropShipButtonAndAMapClickBringReinforcements()
+        {
+            J_Commander dowodca = (J_Commander)Jednostki(MojKolor).Single(j => j is J_Commander);
+            Refleksja.Ustaw(dowodca, "ladowanie_umiejetnosci", Refleksja.Pole<int>(dowodca, "ladowanie_umiejetnosci_max"));
+            potyczka.kamera.Ustaw(dowodca.PozycjaP);
+            KlikNaPolu(dowodca.PozycjaP);
+            C_But posilki = (C_But)f.Kontrolka("potyczka", "posilki");
+            Assert.False(posilki.ukryta);
+            Kliknij(posilki);
+            Assert.Equal(E_Schowek.PrzyslijPosilki, potyczka.interakcja.schowek);
+            Point cel = new Point(dowodca.PozycjaP.X + 3, dowodca.PozycjaP.Y + 3);
+            KlikNaPolu(cel);
+            Assert.Equal(E_Schowek.Pusty, potyczka.interakcja.schowek);
+            int reapery = Jednostki(MojKolor).Count(j => j is J_Reaper);
+            f.Czekaj(() => Jednostki(MojKolor).Any(j => j is J_DropShip), 2000, "drop ship");
+            f.Czekaj(() => Jednostki(MojKolor).Count(j => j is J_Reaper) == reapery + 1 && !Jednostki(MojKolor).Any(j => j is J_DropShip), 5000, "reinforcements");
+            Assert.Equal(0, Refleksja.Pole<int>(dowodca, "ladowanie_umiejetnosci") / 1000);
+        }
+
+        [Fact]
         public void B05_FightersFireAtAVisibleEnemyUntilItDiesAndIsRemoved()
         {
             C_Unit wrog = Jednostki(potyczka.gracze[1].kolor).First(j => j is J_Trooper);
