@@ -32,7 +32,7 @@ namespace DC2.Tests
 
         string[] Czat()
         {
-            return Refleksja.Pole<Array>(f.Kontrolka("server", "chat"), "wpisy").Cast<object>().Select(w => Refleksja.Pole<string>(w, "tresc")).ToArray();
+            return Refleksja.Wpisy(f.Kontrolka("server", "chat"));
         }
 
         [Fact]
@@ -511,7 +511,7 @@ namespace DC2.Tests
         public void B09_InGameChatReachesEveryPlayersChatPanel()
         {
             C_Core.PobierzCore().Obsluga_PanelTextBoxa("gg");
-            Func<string[]> panel = () => Refleksja.Pole<Array>(f.Kontrolka("potyczka", "chatpanel"), "wpisy").Cast<object>().Select(w => Refleksja.Pole<string>(w, "tresc")).ToArray();
+            Func<string[]> panel = () => Refleksja.Wpisy(f.Kontrolka("potyczka", "chatpanel"));
             f.Czekaj(() => panel().Contains("host: gg"), 600, "own line");
             Assert.True(gosc.Odebral("0#GAME#CHAT#gg#"));
             gosc.Rozkaz("GAME#CHAT#hej#");
@@ -524,7 +524,7 @@ namespace DC2.Tests
             C_ButtonSelectPanel[] sel = { null, (C_ButtonSelectPanel)f.Kontrolka("potyczka", "sel1"), (C_ButtonSelectPanel)f.Kontrolka("potyczka", "sel2"), (C_ButtonSelectPanel)f.Kontrolka("potyczka", "sel3") };
             Kliknij(sel[2]);
             Assert.False(f.Kontrolka("potyczka", "zakladka2").ukryta);
-            Assert.True(f.Kontrolka("potyczka", "zakladka1").ukryta && f.Kontrolka("potyczka", "b_exploiter").ukryta == f.Kontrolka("potyczka", "b_exploiter").ukryta);
+            Assert.True(f.Kontrolka("potyczka", "zakladka1").ukryta && f.Kontrolka("potyczka", "b_exploiter").ukryta);
             Assert.True(f.Kontrolka("potyczka", "zakladka3").ukryta);
             Assert.True(sel[2].wybrana && !sel[1].wybrana && !sel[3].wybrana);
             Kliknij(sel[3]);
@@ -541,7 +541,7 @@ namespace DC2.Tests
         public void C01_ConsoleKeepsTheNewestLinesAndTheOldestFallsOut()
         {
             C_Konsola konsola = C_Konsola.PobierzKonsole();
-            Func<string[]> linie = () => Refleksja.Pole<Array>(konsola, "wpisy").Cast<object>().Select(w => Refleksja.Pole<string>(w, "tresc")).ToArray();
+            Func<string[]> linie = () => Refleksja.Wpisy(konsola);
             konsola.Wyczysc();
             for (int i = 0; i < C_Konsola.ilosc_wpisow; i++) konsola.DodajWpis("linia " + i);
             Assert.Equal("linia 0", linie()[0]);

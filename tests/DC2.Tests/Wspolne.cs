@@ -41,7 +41,7 @@ namespace DC2.Tests
                 if (i % 10 != 0) gra.SuppressDraw();
                 gra.RunOneFrame();
             }
-            Assert.True(warunek(), "not reached: " + opis + "; console: " + string.Join(" | ", Refleksja.Pole<Array>(C_Konsola.PobierzKonsole(), "wpisy").Cast<object>().Select(w => Refleksja.Pole<string>(w, "tresc")).Where(t => t != "").Select(t => t.Length > 60 ? t.Substring(0, 60) : t).Reverse().Take(12)));
+            Assert.True(warunek(), "not reached: " + opis + "; console: " + string.Join(" | ", Refleksja.Wpisy(C_Konsola.PobierzKonsole()).Where(t => t != "").Select(t => t.Length > 60 ? t.Substring(0, 60) : t).Reverse().Take(12)));
         }
 
         public void Klatki(int ile)
@@ -80,6 +80,14 @@ namespace DC2.Tests
                 if (f != null) return (T)f.GetValue(obiekt);
             }
             throw new MissingFieldException(nazwa);
+        }
+
+        /// <summary>
+        /// The texts of the lines of a chat box, chat panel or console (their "wpisy").
+        /// </summary>
+        public static string[] Wpisy(object kontrolka)
+        {
+            return Pole<Array>(kontrolka, "wpisy").Cast<object>().Select(w => Pole<string>(w, "tresc")).ToArray();
         }
 
         public static void Ustaw(object obiekt, string nazwa, object wartosc)
