@@ -12,7 +12,7 @@ namespace DC2
 {
 	public class C_Mysz
 	{
-		public enum PrzyciskMyszy { Lewy = 0, Srodkowy = 1, Prawy = 2 }
+		public enum PrzyciskMyszy { Lewy = 0 }
 
 		protected static C_Mysz instance;
 		private MouseState pres_stan;

@@ -5,8 +5,9 @@ namespace DC2
     /// </summary>
     public enum E_MgłaWojny
     {
-        NieOdkryte = 0,
-        Odkryte = 1,
+        /// <summary>
+        /// 0 is a tile never seen, 1 one seen before.
+        /// </summary>
         WZasięguWzroku = 2
     }
 }
