@@ -51,10 +51,10 @@ namespace DC2
         }
         public bool Polacz(string adres_serwera,int port_serwera)
         {
-            IPEndPoint polaczenie = new IPEndPoint(IPAddress.Parse(adres_serwera), port_serwera);
             try
             {
                 soket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                IPEndPoint polaczenie = new IPEndPoint(IPAddress.Parse(adres_serwera), port_serwera);
                 soket.Connect(polaczenie);
                 // A client has no index until the server's UST message arrives.
                 indeks = -1;

@@ -48,6 +48,17 @@ namespace DC2.Tests
         }
 
         [Fact]
+        public void A01b_JoiningWithMalformedAddressEndsLikeARefusedConnection()
+        {
+            ((C_TextBox)f.Kontrolka("net", "ip")).napis = "1277.0.0.1";
+            ((C_TextBox)f.Kontrolka("net", "nick")).napis = "gracz";
+            C_Core.PobierzCore().Obsluga_menu(6);
+            f.Czekaj(() => gra.menu.aktualnyekran == "server_error", 300, "error screen");
+            Assert.Equal("connection lost", ((C_Label)f.Kontrolka("server_error", "blad")).napis);
+            f.Czekaj(() => gra.menu.aktualnyekran == "net", 600, "timer back to net");
+        }
+
+        [Fact]
         public void A02_ActAsServerNeedsNickThenHostJoinsItsOwnLobby()
         {
             C_TextBox nick = (C_TextBox)f.Kontrolka("net", "nick");
