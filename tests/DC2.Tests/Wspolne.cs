@@ -33,10 +33,13 @@ namespace DC2.Tests
 
         /// <summary>
         /// Steps the game until warunek holds, drawing only every tenth frame to save time.
+        /// It gives up once klatki_max frames are spent and at least five seconds have passed:
+        /// frames run back to back, and the game's network threads pause on the wall clock.
         /// </summary>
         public void Czekaj(Func<bool> warunek, int klatki_max = 3000, string opis = "")
         {
-            for (int i = 0; i < klatki_max && !warunek(); i++)
+            var zegar = System.Diagnostics.Stopwatch.StartNew();
+            for (int i = 0; (i < klatki_max || zegar.ElapsedMilliseconds < 5000) && !warunek(); i++)
             {
                 if (i % 10 != 0) gra.SuppressDraw();
                 gra.RunOneFrame();
