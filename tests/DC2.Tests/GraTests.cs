@@ -131,7 +131,7 @@ namespace DC2.Tests
             ((C_TextBox)f.Kontrolka("server", "textbox")).napis = "";
             C_Core.PobierzCore().Obsluga_TextBoxa("czesc #wszystkim");
             f.Czekaj(() => Czat().Contains("host: czesc wszystkim"), 600, "host chat");
-            Assert.True(gosc.Odebral("0#MENU#CHAT#czesc wszystkim#"));
+            f.Czekaj(() => gosc.Odebral("0#MENU#CHAT#czesc wszystkim#"), 600, "chat reaches the guest");
             gosc.Rozkaz("MENU#CHAT#witam#");
             f.Czekaj(() => Czat().Contains("gosc: witam"), 600, "guest chat");
         }
@@ -143,7 +143,7 @@ namespace DC2.Tests
             int przed = kolor.kolor;
             C_Siec.PobierzSiec().klient.WyslijKolor(0 * 10 + 1);
             f.Czekaj(() => kolor.kolor != przed, 600, "colour");
-            Assert.True(gosc.Odebral("0#MENU#KOLOR#0#1#"));
+            f.Czekaj(() => gosc.Odebral("0#MENU#KOLOR#0#1#"), 600, "colour reaches the guest");
             C_Siec.PobierzSiec().klient.WyslijKolor(0 * 10 + 0);
             f.Czekaj(() => kolor.kolor == przed, 600, "colour back");
 
@@ -177,7 +177,7 @@ namespace DC2.Tests
             f.Czekaj(() => podglad.ZwrocLiczbeGraczy() == 2, 600, "duel preview");
             C_Siec.PobierzSiec().klient.WyslijZaznaczMape(1);
             f.Czekaj(() => mapy.Aktualna_mapa() == "quad" && podglad.ZwrocLiczbeGraczy() == 4, 600, "quad");
-            Assert.True(gosc.Odebral("0#MENU#MAPASELECT#1#"));
+            f.Czekaj(() => gosc.Odebral("0#MENU#MAPASELECT#1#"), 600, "map reaches the guest");
             C_Siec.PobierzSiec().klient.WyslijZaznaczMape(0);
             f.Czekaj(() => mapy.Aktualna_mapa() == "duel" && podglad.ZwrocLiczbeGraczy() == 2, 600, "duel");
         }
@@ -223,7 +223,7 @@ namespace DC2.Tests
             C_Core.PobierzCore().Obsluga_menu(8);
             C_Core.PobierzCore().Startowanie();
             f.Czekaj(() => gosc.Odebral("0#CORE#START#"), 600, "START");
-            Assert.Contains("host: OK", Czat());
+            f.Czekaj(() => Czat().Contains("host: OK"), 600, "host OK");
         }
 
         List<C_Unit> Jednostki(int kolor = -2)
@@ -524,7 +524,7 @@ namespace DC2.Tests
             C_Core.PobierzCore().Obsluga_PanelTextBoxa("gg");
             Func<string[]> panel = () => Refleksja.Wpisy(f.Kontrolka("potyczka", "chatpanel"));
             f.Czekaj(() => panel().Contains("host: gg"), 600, "own line");
-            Assert.True(gosc.Odebral("0#GAME#CHAT#gg#"));
+            f.Czekaj(() => gosc.Odebral("0#GAME#CHAT#gg#"), 600, "line reaches the guest");
             gosc.Rozkaz("GAME#CHAT#hej#");
             f.Czekaj(() => panel().Contains("gosc: hej"), 600, "guest line");
         }
@@ -626,7 +626,7 @@ namespace DC2.Tests
                 f.Czekaj(() => C_Siec.PobierzSiec().klient.moj_indeks == 1 && gra.menu.aktualnyekran == "server", 300, "joined");
                 soket.Send(Encoding.ASCII.GetBytes("-1%CLOSE#%~"));
                 f.Czekaj(() => gra.menu.aktualnyekran == "server_error", 300, "closed");
-                Assert.Equal("server closed", ((C_Label)f.Kontrolka("server_error", "blad")).napis);
+                f.Czekaj(() => ((C_Label)f.Kontrolka("server_error", "blad")).napis == "server closed", 300, "server closed");
                 f.Czekaj(() => gra.menu.aktualnyekran == "net", 600, "timer back to net");
                 soket.Close();
 
@@ -635,7 +635,7 @@ namespace DC2.Tests
                 soket.LingerState = new LingerOption(true, 0);
                 soket.Close();
                 f.Czekaj(() => gra.menu.aktualnyekran == "server_error", 600, "lost");
-                Assert.Equal("connection lost", ((C_Label)f.Kontrolka("server_error", "blad")).napis);
+                f.Czekaj(() => ((C_Label)f.Kontrolka("server_error", "blad")).napis == "connection lost", 300, "connection lost");
             }
             finally
             {
