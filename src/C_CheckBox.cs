@@ -88,7 +88,8 @@ namespace DC2 {
 			// czy podpieto funkcję pod jakikolwliek guzik
 			if (funkcja != null) {
 				// kliknięcie guzika
-				if (C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown(Keys.Enter) || (zawiera == true && C_Mysz.PobierzMysz().Klik(0))) {
+				// Enter toggles once per press, not again on every call while it is held.
+				if (C_Klawiatura.PobierzKlawiature().Push(Keys.Enter) || (zawiera == true && C_Mysz.PobierzMysz().Klik(0))) {
 					//dźwięk kliknięcia
 					C_Muzyka.PobierzMuzyke().OdtworzDzwiek("button");
 

@@ -30,8 +30,8 @@ namespace DC2
 				// example 'A' (65) gives "0035". Codes out of range fall back to "0001".
 				i -= 30;
 				if( i <= 0) i = 1;
-				// The drawing limit is 123 but PodajDlugoscNapisu uses 120, so characters with
-				// codes 151 to 153 are measured as glyph 0001 but drawn with their own glyph.
+				// PodajDlugoscNapisu uses the same limit of 123, so every glyph is measured as it
+				// is drawn.
 				if( i > 123) i = 1;
 				litera = i.ToString();
 				if( i < 10) litera = "0" + litera;
@@ -131,7 +131,7 @@ namespace DC2
 				i = tekst[x];
 				i -= 30;
 				if( i <= 0) i = 1;
-				if( i > 120) i = 1;
+				if( i > 123) i = 1;
 				litera = i.ToString();
 				if( i < 10) litera = "0" + litera;
 				if( i < 100) litera = "0" + litera;

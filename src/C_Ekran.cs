@@ -96,7 +96,7 @@ namespace DC2
             return kontrolki[nazwa];
         }
 
-        public bool PrzejdzWDol()
+        public bool PrzejdzWDol(int krok = 0)
         {
             if (!jakas_sterowalna)
             {
@@ -116,15 +116,15 @@ namespace DC2
                         if (nextI == kontrolki.Count) { nextI = 0; }
                         kontrolki.ElementAt(nextI).Value.UstawFokus(true);
                         fokus = kontrolki.ElementAt(nextI).Key.ToString();
-                        // Recurses to skip controls that cannot take focus. jakas_sterowalna
-                        // guarantees at least one focusable control existed, but if all of them
-                        // are disabled or hidden this recursion never ends.
+                        // Recurses to skip controls that cannot take focus. krok counts the
+                        // steps, so when all of them are disabled or hidden the walk ends after
+                        // one round.
                         if (!Kontrolka(fokus).sterowalna || !Kontrolka(fokus).enabled || Kontrolka(fokus).ukryta)
                         {
                             // Cleared so a skipped control adds no delay; only a real stop sets
                             // the 10-tick cooldown.
                             licznik = 0;
-                            PrzejdzWDol();
+                            if (krok < kontrolki.Count - 1) PrzejdzWDol(krok + 1);
                             return true;
                         }
                         else
@@ -139,7 +139,7 @@ namespace DC2
             return false;
         }
 
-        public bool PrzejdzWGore()
+        public bool PrzejdzWGore(int krok = 0)
         {
             if (!jakas_sterowalna)
             {
@@ -160,7 +160,7 @@ namespace DC2
                         if (!Kontrolka(fokus).sterowalna || !Kontrolka(fokus).enabled || Kontrolka(fokus).ukryta)
                         {
                             licznik = 0;
-                            PrzejdzWGore();
+                            if (krok < kontrolki.Count - 1) PrzejdzWGore(krok + 1);
                             return true;
                         }
                         else
@@ -233,9 +233,8 @@ namespace DC2
                         C_Mysz.PobierzMysz().Stan().Y > x.Value.pozycja.Y &&
                         C_Mysz.PobierzMysz().Stan().Y < x.Value.pozycja.Y + x.Value.wymiar.Y)
                     {
-                        // Assumes something is already focused; with an empty fokus this lookup
-                        // throws.
-                        Kontrolka(fokus).UstawFokus(false);
+                        // With an empty fokus nothing was focused yet, so nothing loses focus.
+                        if (fokus != "") Kontrolka(fokus).UstawFokus(false);
                         fokus = x.Value.nazwa;
                         Kontrolka(fokus).UstawFokus(true);
 

@@ -76,9 +76,9 @@ namespace DC2
 			}
 			if( d != null)
 			{
-				// Enter fires whether or not the box is enabled or under the mouse, and fires on
-				// every call while the key is held.
-				if( C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown( Keys.Enter) || (flaga && C_Mysz.PobierzMysz().Klik( ( int) C_Mysz.PrzyciskMyszy.Lewy)))
+				// Enter fires whether or not the box is under the mouse, once per press, and
+				// only while the box is enabled.
+				if( enabled && (C_Klawiatura.PobierzKlawiature().Push( Keys.Enter) || (flaga && C_Mysz.PobierzMysz().Klik( ( int) C_Mysz.PrzyciskMyszy.Lewy))))
 				{
 					C_Muzyka.PobierzMuzyke().OdtworzDzwiek( "button", 1f, 0f);
 					d( parametr);

@@ -66,7 +66,8 @@ namespace DC2
 
         private void StworzMinimape()
         {
-            // A new target is created on every rebuild and then replaces minimapa2d.
+            // A new target is created on every rebuild and then replaces minimapa2d, which is
+            // released.
             RenderTarget2D cel = new RenderTarget2D(Game1.PobierzGame().graphics.GraphicsDevice, 
                 C_Potyczka.PobierzPotyczke().mapa.wymiar.X, C_Potyczka.PobierzPotyczke().mapa.wymiar.Y);
 
@@ -85,6 +86,7 @@ namespace DC2
 
             Game1.PobierzGame().GraphicsDevice.SetRenderTarget(null);
 
+            minimapa2d.Dispose();
             minimapa2d = cel;
         }
 

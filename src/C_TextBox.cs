@@ -235,7 +235,7 @@ namespace DC2
                     z = "[";
                 if (C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown(Keys.OemCloseBrackets) == true)
                     z = "]";
-                if (C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown(Keys.OemBackslash) == true)
+                if (C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown(Keys.OemPipe) == true)
                     z = "\\";
                 if (C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown(Keys.OemTilde) == true)
                     z = "`";
@@ -262,7 +262,7 @@ namespace DC2
                     z = "{";
                 if (C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown(Keys.OemCloseBrackets) == true)
                     z = "}";
-                if (C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown(Keys.OemBackslash) == true)
+                if (C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown(Keys.OemPipe) == true)
                     z = "|";
                 if (C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown(Keys.OemTilde) == true)
                     z = "~";

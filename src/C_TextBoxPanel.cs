@@ -249,6 +249,9 @@ namespace DC2
             string t = this.ZwrocZnak();
             if (t.Length == 0)
             {
+                // Clearing the last character makes a held Backspace count as the same key, so
+                // it repeats only after its full delay.
+                this.last_znak = "";
                 // Enter closes the box only while the Enter cooldown is 0 and a handler is
                 // attached. An empty text just closes the box without calling the handler.
                 if (C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown(Keys.Enter) && this.podpieta_funkcja != null && enter == 0)

@@ -288,7 +288,7 @@ namespace DC2
                 // The magazine is refilled each time an attack starts. Strzelanie then spends it
                 // one shot at a time.
                 magazynek = magazynek_max;
-                int dzwiek = rand.Next(0, 2);
+                int dzwiek = rand.Next(0, 3);
                 if (dzwiek == 0)
                 {
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("commander\\sniper", PozycjaP, 1.0f, false);

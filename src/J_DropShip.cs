@@ -289,10 +289,11 @@ namespace DC2
                 }
                 else
                 {
-                    // With no free tile within range the result is (-1,-1); state 2 then moves
-                    // toward that point.
+                    // With no free tile within range the result is (-1,-1); the craft then stays
+                    // over its tile and searches again after a pause.
                     cel2 = WyznaczNajblizszeWolnePole();
-                    stan_lotu = 2;
+                    if (cel2.X < 0) czekaj = 30;
+                    else stan_lotu = 2;
                 }
             }
         }

@@ -156,7 +156,7 @@ namespace DC2
                 }
                 else
                 {
-                    spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface["but_icons/" + grafika], pozycja, new Color(fade * Consts.F09, fade * Consts.F09, fade * Consts.F09, fade));
+                    spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface["but_icons/" + grafika], pozycja, new Color((int)(fade * Consts.F09), (int)(fade * Consts.F09), (int)(fade * Consts.F09), fade));
                     if (ilosc > Consts.C0) spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface["but_icons/but_zaz"], pozycja, new Color(fade, fade, fade, fade));
                     if (rodzaj == 2 && ilosc > 0) C_Czcionka.PobierzCzionki().Napisz("FontP7", ilosc.ToString(), Consts.F08, new Vector2(pozycja.X + Consts.C60, pozycja.Y + Consts.C4), spriteBatch, fade, -1);
                 }

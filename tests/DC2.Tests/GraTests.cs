@@ -162,8 +162,16 @@ namespace DC2.Tests
             f.Czekaj(() => ((C_CheckBox)f.Kontrolka("server", "check1")).zaznaczenie, 600, "ready");
 
             GraczTcp trzeci = Dolacz("trzeci", 2);
+            // A held Enter acts on neither box again; a disabled kick box ignores a fresh press.
+            Mysz(0, 0, false, false);
+            Klawisz(Keys.Enter, true);
+            Assert.Equal(0, f.Kontrolka("server", "kick2").Obsluga());
+            Assert.Equal(0, f.Kontrolka("server", "check0").Obsluga());
             C_Siec.PobierzSiec().klient.WyslijKick(2);
             f.Czekaj(() => f.Kontrolka("server", "slot2").ukryta, 600, "kicked");
+            Klawisz(Keys.Enter);
+            Assert.Equal(0, f.Kontrolka("server", "kick2").Obsluga());
+            Klawisz(Keys.None);
             Assert.Contains(Czat(), l => l.Contains("trzeci was kicked out by host"));
             f.Czekaj(() => gosc.Odebral("0#MENU#KICK#2#") && trzeci.Odebral("0#MENU#KICK#2#"), 600, "kick reaches the others");
             trzeci.Dispose();
@@ -379,9 +387,9 @@ namespace DC2.Tests
             Assert.Equal(new Vector2(nowy.PozycjaP.X * 32 + 16, nowy.PozycjaP.Y * 32 + 16), nowy.pozycja);
         }
 
-        static void Klawisz(Keys klawisz)
+        static void Klawisz(Keys klawisz, bool trzymany = false)
         {
-            Refleksja.Ustaw(C_Klawiatura.PobierzKlawiature(), "old_stan", new KeyboardState());
+            Refleksja.Ustaw(C_Klawiatura.PobierzKlawiature(), "old_stan", trzymany ? new KeyboardState(klawisz) : new KeyboardState());
             Refleksja.Ustaw(C_Klawiatura.PobierzKlawiature(), "stan", new KeyboardState(klawisz));
         }
 
@@ -426,6 +434,24 @@ namespace DC2.Tests
             f.Czekaj(() => Jednostki(MojKolor).Any(j => j is J_DropShip), 2000, "drop ship");
             f.Czekaj(() => Jednostki(MojKolor).Count(j => j is J_Reaper) == reapery + 1 && !Jednostki(MojKolor).Any(j => j is J_DropShip), 5000, "reinforcements");
             Assert.Equal(0, Refleksja.Pole<int>(dowodca, "ladowanie_umiejetnosci") / 1000);
+
+            // With its tile and every tile within nine taken, a drop ship waits over its tile
+            // and unloads once they are free.
+            Point miejsce = new Point(12, 50);
+            List<C_Pole> zajete = new List<C_Pole>();
+            for (int x = miejsce.X - 9; x <= miejsce.X + 9; x++)
+                for (int y = miejsce.Y - 9; y <= miejsce.Y + 9; y++)
+                    if (!potyczka.mapa.pola[x, y].blokada) { potyczka.mapa.pola[x, y].blokada = true; zajete.Add(potyczka.mapa.pola[x, y]); }
+            int troopery = Jednostki(MojKolor).Count(j => j is J_Trooper);
+            J_DropShip statek = new J_DropShip(miejsce, MojKolor, new List<C_Unit> { new J_Trooper(Point.Zero, MojKolor) });
+            Vector2 nad_polem = statek.pozycja;
+            potyczka.jednostki.DodajJednostke(statek);
+            f.Czekaj(() => Refleksja.Pole<float>(statek, "wysokosc") == 0, 3000, "drop ship down");
+            f.Klatki(200);
+            Assert.Equal(nad_polem, statek.pozycja);
+            Assert.Single(statek.ladownia);
+            foreach (C_Pole pole in zajete) pole.blokada = false;
+            f.Czekaj(() => Jednostki(MojKolor).Count(j => j is J_Trooper) == troopery + 1 && !Jednostki().Contains(statek), 5000, "unloaded and gone");
         }
 
         [Fact]
@@ -527,6 +553,24 @@ namespace DC2.Tests
             f.Czekaj(() => gosc.Odebral("0#GAME#CHAT#gg#"), 600, "line reaches the guest");
             gosc.Rozkaz("GAME#CHAT#hej#");
             f.Czekaj(() => panel().Contains("gosc: hej"), 600, "guest line");
+
+            // After a typed character a held Backspace repeats at its own 7-call delay.
+            C_TextBoxPanel pole = (C_TextBoxPanel)f.Kontrolka("potyczka", "textpanel");
+            pole.ukryta = false;
+            pole.napis = "xxxx";
+            Klawisz(Keys.A);
+            for (int i = 0; i < 30 && pole.napis != "xxxxa"; i++) pole.Obsluga();
+            Klawisz(Keys.Back, true);
+            List<int> kasowania = new List<int>();
+            for (int i = 0; i < 40 && kasowania.Count < 3; i++)
+            {
+                int dlugosc = pole.napis.Length;
+                pole.Obsluga();
+                if (pole.napis.Length < dlugosc) kasowania.Add(i);
+            }
+            Assert.Equal(new[] { 7, 7 }, new[] { kasowania[1] - kasowania[0], kasowania[2] - kasowania[1] });
+            Klawisz(Keys.None);
+            pole.Reset();
         }
 
         [Fact]
@@ -563,6 +607,29 @@ namespace DC2.Tests
             float fade = Refleksja.Pole<float>(Refleksja.Pole<Array>(konsola, "wpisy").GetValue(C_Konsola.ilosc_wpisow - 1), "fade");
             konsola.Obsluga();
             Assert.True(Refleksja.Pole<float>(Refleksja.Pole<Array>(konsola, "wpisy").GetValue(C_Konsola.ilosc_wpisow - 1), "fade") < fade);
+        }
+
+        [Fact]
+        public void C01b_FocusWalkEndsWhenNoControlCanTakeItAndHoverFocusesOne()
+        {
+            C_Ekran ekran = new C_Ekran("tlo", false);
+            ekran.NowaKontrolka(new C_KickBox("a", new Vector2(100, 100), x => { }));
+            ekran.NowaKontrolka(new C_KickBox("b", new Vector2(300, 100), x => { }));
+            ekran.Kontrolka("a").enabled = false;
+            ekran.Kontrolka("b").enabled = false;
+            ekran.PrzejdzWDol();
+            ekran.PrzejdzWGore();
+            ekran.Kontrolka("b").enabled = true;
+            ekran.PrzejdzWDol();
+            Assert.Equal("b", ekran.fokus);
+
+            // Every control was disabled when added, so none had the focus before the hover.
+            C_Ekran bez_fokusa = new C_Ekran("tlo", false);
+            bez_fokusa.NowaKontrolka(new C_KickBox("c", new Vector2(100, 100), x => { }, 0, false));
+            bez_fokusa.Kontrolka("c").enabled = true;
+            Mysz(110, 110, false, false);
+            bez_fokusa.Sterowanie();
+            Assert.Equal("c", bez_fokusa.fokus);
         }
 
         [Fact]
