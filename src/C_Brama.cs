@@ -66,11 +66,11 @@ namespace DC2 {
             do {
                 soket.Listen(100);
                 try {
-                    // A failed Accept is swallowed and the loop goes on to reply using the
-                    // previous connection object, unless Zakoncz closed the gate: Thread.Abort
-                    // does not stop this thread on .NET, so it leaves here.
+                    // A failed Accept is swallowed and the loop waits for the next connection,
+                    // unless Zakoncz closed the gate: Thread.Abort does not stop this thread on
+                    // .NET, so it leaves here.
                     nowe_polaczenie = soket.Accept();
-                } catch { if (!dziala) break; }
+                } catch { if (!dziala) break; continue; }
                 
 
                 //jezeli brama nie zablokowana na stałe (runda w toku)
@@ -81,6 +81,7 @@ namespace DC2 {
                         // Replies are "%"-separated fields ending in "%~"; -1 marks a message from
                         // the gate, not a player.
                         nowe_polaczenie.Send(Encoding.ASCII.GetBytes("-1%FULL#%~"));
+                        nowe_polaczenie.Close();
                     } 
                     else {
                         nowe_polaczenie.Send(Encoding.ASCII.GetBytes("-1%ACCEPT#" + Game1.PobierzGame().ustawienia.wersja + "#%~"));
@@ -89,6 +90,7 @@ namespace DC2 {
                 else {
                     //zakończ połaczenie - zablokowany serwer zajęty bitwą
                     nowe_polaczenie.Send(Encoding.ASCII.GetBytes("-1%LOCK#%~"));
+                    nowe_polaczenie.Close();
                 }               
                 
                 

@@ -58,11 +58,17 @@ namespace DC2
             for (int i = 0; i < 8; i++)
                 if (wezly[i].stan == 0)
                 {
-                    wezly[i] = new C_Wezel(soket, i, true);
-                    wezly[i].Uruchom();
-                    // A joining node first gets the count of stored packets, then every packet, so
-                    // it can replay the game up to now.
-                    TransferAktualnegoStanu(i);
+                    // Under the broadcast's lock, so a round goes to the new node either in the
+                    // replay or after it, once; orders left by the slot's last player are dropped.
+                    lock (paczki_rozkazow)
+                    {
+                        rozkazy_odebrane[i] = "";
+                        wezly[i] = new C_Wezel(soket, i, true);
+                        wezly[i].Uruchom();
+                        // A joining node first gets the count of stored packets, then every packet,
+                        // so it can replay the game up to now.
+                        TransferAktualnegoStanu(i);
+                    }
                     C_Konsola.PobierzKonsole().DodajWpis("przydzielono slot: " + i);
                     return true;
                 }
@@ -73,8 +79,8 @@ namespace DC2
         {
             lock (paczki_rozkazow)
             {
-                // Held under the same lock as the append in RozgloscRozkazy, so no packet can be
-                // added partway through the replay.
+                // Held under the same lock as the append and send in RozgloscRozkazy, so no packet
+                // can be added or sent partway through the replay.
                 wezly[indeks].WyslijSterowanie("przewin", paczki_rozkazow.Count);
                 for (int i = 0; i < paczki_rozkazow.Count; i++)
                     wezly[indeks].Wyslij(paczki_rozkazow[i]);
@@ -162,13 +168,15 @@ namespace DC2
             try
             {
                 lock (paczki_rozkazow)
+                {
                     paczki_rozkazow.Add(paczka_do_wyslania);
-                for (int i = 0; i < 8; i++)
-                    if (wezly[i].stan == 2)
-                    {
-                        graczedo += i;
-                        wezly[i].Wyslij(paczka_do_wyslania);
-                    }
+                    for (int i = 0; i < 8; i++)
+                        if (wezly[i].stan == 2)
+                        {
+                            graczedo += i;
+                            wezly[i].Wyslij(paczka_do_wyslania);
+                        }
+                }
             }
             catch { C_Konsola.PobierzKonsole().DodajWpis("bledne RozgloscRozkazy2"); }
         }

@@ -70,6 +70,7 @@ namespace DC2
             catch
             {
                 stan = 0;
+                if (soket != null) soket.Close();
                 return false;
             }
         }
@@ -84,7 +85,8 @@ namespace DC2
         {
             stan = 0;
             odebrane.Clear();
-            dowysylki.Clear();
+            lock (dowysylki)
+                dowysylki.Clear();
             // The short sleep gives the worker loops a chance to see stan != 2 before the socket
             // closes; the receive thread then ends through its own failing Receive.
             System.Threading.Thread.Sleep(10);
@@ -116,11 +118,13 @@ namespace DC2
                                     tmp = dowysylki[aktualny_pakiet];
                                 }
                                 catch { }
+                                // Counted under the lock, so a COF rewind that comes in while
+                                // the packet is sent is not undone.
+                                aktualny_pakiet++;
                             }
                             try
                             {
                                 WyslijDane(tmp, 10);
-                                aktualny_pakiet++;
                             }
                             catch { }
                         }
@@ -136,11 +140,11 @@ namespace DC2
                                     tmp = dowysylki[aktualny_pakiet];
                                 }
                                 catch { }
+                                aktualny_pakiet++;
                             }
                             try
                             {
                                 WyslijDane(tmp, 10);
-                                aktualny_pakiet++;
                             }
                             catch { }
                         }
@@ -201,9 +205,10 @@ namespace DC2
                 {
                     // A packet is processed only if its closing '~' arrived within the same
                     // Receive; the text after the last '~' is dropped, and the unused zero bytes
-                    // of the buffer land in that same last piece.
+                    // of the buffer land in that same last piece. Zero bytes mean the peer closed
+                    // the link, so receiving ends; stan is left to the owner's own drop.
                     bufor_odbioru = new byte[soket.ReceiveBufferSize];
-                    soket.Receive(bufor_odbioru);
+                    if (soket.Receive(bufor_odbioru) == 0) break;
                 }
                 catch
                 {
