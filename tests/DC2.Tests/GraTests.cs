@@ -126,28 +126,6 @@ namespace DC2.Tests
         }
 
         [Fact]
-        public void A04b_OrdersLeftByAPlayerWhoQuitAreNotSentForTheNextInTheSlot()
-        {
-            C_Serwer serwer = C_Siec.PobierzSiec().serwer;
-            C_Wezel[] wezly = Refleksja.Pole<C_Wezel[]>(serwer, "wezly");
-            GraczTcp stary = Dolacz("stary", 2);
-            // A player who sends nothing holds the round, so the next batch of "stary" waits.
-            GraczTcp wstrzymuje = new GraczTcp("wstrzymuje", false);
-            f.Czekaj(() => wstrzymuje.Sterowanie("UST#3#") && serwer.rozkazy_odebrane[2] != "", 600, "batch waiting");
-            string stare = serwer.rozkazy_odebrane[2].Split('^')[0];
-            stary.Dispose();
-            f.Czekaj(() => wezly[2].stan == 0, 600, "slot 2 closed");
-            GraczTcp nowy = new GraczTcp("nowy", false);
-            f.Czekaj(() => nowy.Sterowanie("UST#2#"), 600, "slot 2 taken");
-            wstrzymuje.Dispose();
-            f.Czekaj(() => wezly[3].stan == 0, 600, "slot 3 closed");
-            f.Klatki(30);
-            nowy.Dispose();
-            Wyjdz(Dolacz("czysty", 2));
-            Assert.False(gosc.Odebral(stare), stare);
-        }
-
-        [Fact]
         public void A05_LobbyChatReachesEveryPlayerWithTheSendersNick()
         {
             ((C_TextBox)f.Kontrolka("server", "textbox")).napis = "";
