@@ -206,7 +206,8 @@ namespace DC2
                     // A packet is processed only if its closing '~' arrived within the same
                     // Receive; the text after the last '~' is dropped, and the unused zero bytes
                     // of the buffer land in that same last piece. Zero bytes mean the peer closed
-                    // the link, so receiving ends; stan is left to the owner's own drop.
+                    // the link, so receiving ends; stan stays 2, so the host still drops a
+                    // silent player after its wait (C_Serwer.RozlaczGraczy).
                     bufor_odbioru = new byte[soket.ReceiveBufferSize];
                     if (soket.Receive(bufor_odbioru) == 0) break;
                 }
