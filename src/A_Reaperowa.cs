@@ -20,8 +20,8 @@ namespace DC2
             natezenie = 0;
 
             UstawSileAtaku(100, 60, 450, 350, 100, 80);
-            zasieg = Consts.C110;
-            predkosc = Consts.C2*Consts.C6;
+            zasieg = 110;
+            predkosc = 12;
             rozrzut = 0.01f;
 
             bool a=false;
@@ -39,18 +39,18 @@ namespace DC2
             }
             // Adds a random offset of up to ±0.005 per axis (rozrzut × ±0.5) to the unit
             // direction.
-            kierunek.X += rozrzut * (((float)(C_Los.PobierzLos().Losowa() - Consts.C500)) / Consts.C1000);
-            kierunek.Y += rozrzut * (((float)(C_Los.PobierzLos().Losowa() - Consts.C500)) / Consts.C1000);
+            kierunek.X += rozrzut * (((float)(C_Los.PobierzLos().Losowa() - 500)) / 1000);
+            kierunek.Y += rozrzut * (((float)(C_Los.PobierzLos().Losowa() - 500)) / 1000);
 
             kolor = nadawca.kolor;
-            korekta_grafiki = new Vector2(Consts.CMINUS2, Consts.CMINUS16);
+            korekta_grafiki = new Vector2(-2, -16);
         }
 
         public override void Narysuj(SpriteBatch spriteBatch)
         {
             // The sprite rotation comes from the direction; a zero Y component divides by zero.
             float a = (float)(Math.Atan(-kierunek.X / kierunek.Y));
-            spriteBatch.Draw(C_Zasoby.PobierzZasoby().Weapons["trsc//reaperowa"], pozycja + korekta_grafiki - (C_Potyczka.PobierzPotyczke().kamera.PozycjaV()), null, new Color(natezenie, natezenie, natezenie, natezenie), a, Vector2.Zero, Vector2.One, SpriteEffects.None, Consts.F0);
+            spriteBatch.Draw(C_Zasoby.PobierzZasoby().Weapons["trsc//reaperowa"], pozycja + korekta_grafiki - (C_Potyczka.PobierzPotyczke().kamera.PozycjaV()), null, new Color(natezenie, natezenie, natezenie, natezenie), a, Vector2.Zero, Vector2.One, SpriteEffects.None, 0f);
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace DC2
             double X = punkt2.X - punkt1.X;
             double Y = punkt2.Y - punkt1.Y;
 
-            double dlugosc = Math.Sqrt(Math.Pow(X, Consts.C2) + Math.Pow(Y, Consts.C2));
+            double dlugosc = Math.Sqrt(Math.Pow(X, 2) + Math.Pow(Y, 2));
 
             return new Vector2((float)(X / dlugosc), (float)(Y / dlugosc));
         }
@@ -69,8 +69,8 @@ namespace DC2
         public override void Obsluga()
         {
             // Brightness rises 25 per update and caps at 200, reached after eight updates.
-            natezenie += Consts.C25;
-            if (natezenie > Consts.C200) natezenie = Consts.C200;
+            natezenie += 25;
+            if (natezenie > 200) natezenie = 200;
             base.Obsluga();
         }
     }

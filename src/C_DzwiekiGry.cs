@@ -36,7 +36,7 @@ namespace DC2
                 if (dzwieki.ContainsKey(nazwa)) 
                     return;
                 else
-                    dzwieki.Add(nazwa, Consts.C100);
+                    dzwieki.Add(nazwa, 100);
             }
 
             // Only X is checked, so a sound directly above or below the view still plays
@@ -51,13 +51,13 @@ namespace DC2
                 if (lrposoffset > 100) lrposoffset = 100;
                 // Distance from the view centre (camera + 16, + 12); beyond 10 tiles volume drops
                 // one percent per tile, silent from 110 on.
-                int offset = (int)Math.Sqrt(Math.Pow(C_Potyczka.PobierzPotyczke().kamera.pozycja.X + Consts.C16 - pozycja.X, Consts.C2) + Math.Pow(C_Potyczka.PobierzPotyczke().kamera.pozycja.Y + Consts.C12 - pozycja.Y, Consts.C2));
-                offset -= Consts.C10;
-                if (offset < Consts.C0) offset = Consts.C0;
-                if (offset > Consts.C100) offset = Consts.C100;
-                offset = Consts.C100 - offset;
+                int offset = (int)Math.Sqrt(Math.Pow(C_Potyczka.PobierzPotyczke().kamera.pozycja.X + 16 - pozycja.X, 2) + Math.Pow(C_Potyczka.PobierzPotyczke().kamera.pozycja.Y + 12 - pozycja.Y, 2));
+                offset -= 10;
+                if (offset < 0) offset = 0;
+                if (offset > 100) offset = 100;
+                offset = 100 - offset;
 
-                C_Muzyka.PobierzMuzyke().OdtworzDzwiek(nazwa, (glosnosc * Math.Abs((float)offset / Consts.C100)), ((float)lrposoffset / Consts.C100));
+                C_Muzyka.PobierzMuzyke().OdtworzDzwiek(nazwa, (glosnosc * Math.Abs((float)offset / 100)), ((float)lrposoffset / 100));
             }
         }
     }

@@ -140,17 +140,17 @@ namespace DC2
         /// </summary>
         public void PrzewinPotyczke()
         {
-            while (przewin) System.Threading.Thread.Sleep(Consts.C10);
+            while (przewin) System.Threading.Thread.Sleep(10);
             przewin = true;
-            while (przewin) System.Threading.Thread.Sleep(Consts.C10);
+            while (przewin) System.Threading.Thread.Sleep(10);
         }
 
         /// <summary>
-        /// Queues Consts.C12 simulation turns to run over the next frames.
+        /// Queues 12 simulation turns to run over the next frames.
         /// </summary>
         public void AktywujPotyczke()
         {
-            tury_do_wykonania = Consts.C12;
+            tury_do_wykonania = 12;
         }
 
         private void ObslugaBierna()

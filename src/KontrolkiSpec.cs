@@ -10,7 +10,7 @@ namespace DC2
 
         public C_Wpis()
         {
-            kolor = Consts.C0;
+            kolor = 0;
             tresc = "";
         }
 
@@ -32,8 +32,8 @@ namespace DC2
             : base(nazwa_kontrolki, pozycja_kontrolki)
         {
             sterowalna = false;
-            wpisy = new C_Wpis[Consts.C10];
-            for (int i = Consts.C0; i <= Consts.C9; i++) wpisy[i] = new C_Wpis();
+            wpisy = new C_Wpis[10];
+            for (int i = 0; i <= 9; i++) wpisy[i] = new C_Wpis();
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace DC2
         /// </summary>
         void Przewin()
         {
-            for (int i = Consts.C0; i <= Consts.C8; i++)
+            for (int i = 0; i <= 8; i++)
             {
                 wpisy[i].tresc = wpisy[i + 1].tresc;
                 wpisy[i].kolor = wpisy[i + 1].kolor;
@@ -51,33 +51,33 @@ namespace DC2
 
         public void Wyczysc()
         {
-            for (int i = Consts.C0; i <= Consts.C9; i++)
+            for (int i = 0; i <= 9; i++)
             {
                 wpisy[i].tresc = "";
-                wpisy[i].kolor = Consts.C0;
+                wpisy[i].kolor = 0;
             }
         }
 
         public void DodajWpis(string tresc, int kolor)
         {
             Przewin();
-            wpisy[Consts.C9].tresc = tresc;
-            wpisy[Consts.C9].kolor = kolor;
-            C_Muzyka.PobierzMuzyke().OdtworzDzwiek("msg", Consts.F1, Consts.F0);
+            wpisy[9].tresc = tresc;
+            wpisy[9].kolor = kolor;
+            C_Muzyka.PobierzMuzyke().OdtworzDzwiek("msg", 1f, 0f);
         }
 
         public override void Narysuj(SpriteBatch spriteBatch, int fade)
         {
             // Colour picks a font named "FontP" plus the number, so each used colour needs a
             // matching font; lines are 20 pixels apart.
-            for (int i = Consts.C0; i <= Consts.C9; i++)
-                C_Czcionka.PobierzCzionki().Napisz("FontP" + wpisy[i].kolor, wpisy[i].tresc, Consts.F075, pozycja + new Vector2(Consts.C0, Consts.C20 * i), spriteBatch, fade, -1);
+            for (int i = 0; i <= 9; i++)
+                C_Czcionka.PobierzCzionki().Napisz("FontP" + wpisy[i].kolor, wpisy[i].tresc, 0.75f, pozycja + new Vector2(0, 20 * i), spriteBatch, fade, -1);
         }
     }
 
     public class C_ButtonL : C_But
     {
-        public C_ButtonL(string nazwa_kontrolki, Vector2 pozycja_kontrolki, string tekst, C_But.szablon_funkcji podpieta_funkcja, int parametr_funkcji = Consts.C0, bool dziala = true)
+        public C_ButtonL(string nazwa_kontrolki, Vector2 pozycja_kontrolki, string tekst, C_But.szablon_funkcji podpieta_funkcja, int parametr_funkcji = 0, bool dziala = true)
             : base(nazwa_kontrolki, pozycja_kontrolki, tekst, podpieta_funkcja, parametr_funkcji, dziala, false)
         {
             grafika = "button";
@@ -100,19 +100,19 @@ namespace DC2
                     if (fokus)
                     {
                         spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface[grafika + "/" + grafika + "_2_0"], pozycja, new Color(fade, fade, fade, fade));
-                        C_Czcionka.PobierzCzionki().Napisz("MenuL", napis, Consts.F1, new Vector2(pozycja.X + wymiar.X / Consts.C2f - C_Czcionka.PobierzCzionki().PodajDlugoscNapisu("MenuL", napis, 1f) / 2, pozycja.Y + Consts.C14), spriteBatch, fade, -1);
+                        C_Czcionka.PobierzCzionki().Napisz("MenuL", napis, 1f, new Vector2(pozycja.X + wymiar.X / 2f - C_Czcionka.PobierzCzionki().PodajDlugoscNapisu("MenuL", napis, 1f) / 2, pozycja.Y + 14), spriteBatch, fade, -1);
                     }
                     else
                     {
                         if (enabled)
                         {
                             spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface[grafika + "/" + grafika + "_1_0"], pozycja, new Color(fade, fade, fade, fade));
-                            C_Czcionka.PobierzCzionki().Napisz("MenuLD", napis, Consts.F1, new Vector2(pozycja.X + wymiar.X / Consts.C2f - C_Czcionka.PobierzCzionki().PodajDlugoscNapisu("MenuLD", napis, 1f) / 2, pozycja.Y + Consts.C14), spriteBatch, fade, -1);
+                            C_Czcionka.PobierzCzionki().Napisz("MenuLD", napis, 1f, new Vector2(pozycja.X + wymiar.X / 2f - C_Czcionka.PobierzCzionki().PodajDlugoscNapisu("MenuLD", napis, 1f) / 2, pozycja.Y + 14), spriteBatch, fade, -1);
                         }
                         else
                         {
                             spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface[grafika + "/" + grafika + "_1_0"], pozycja, new Color(fade, fade, fade, fade));
-                            C_Czcionka.PobierzCzionki().Napisz("MenuLD", napis, Consts.F1, new Vector2(pozycja.X + wymiar.X / Consts.C2f - C_Czcionka.PobierzCzionki().PodajDlugoscNapisu("MenuLD", napis, 1f) / 2, pozycja.Y + Consts.C14), spriteBatch, fade, -1);
+                            C_Czcionka.PobierzCzionki().Napisz("MenuLD", napis, 1f, new Vector2(pozycja.X + wymiar.X / 2f - C_Czcionka.PobierzCzionki().PodajDlugoscNapisu("MenuLD", napis, 1f) / 2, pozycja.Y + 14), spriteBatch, fade, -1);
                         }
                     }
                 }
@@ -131,12 +131,12 @@ namespace DC2
         
         public int ilosc;
 
-        public C_ButtonIconPanel(string nazwa_kontrolki, int rodzaj_przycisku, Vector2 pozycja_kontrolki, string ikona, string opis, C_But.szablon_funkcji podpieta_funkcja, int cena_jednostki = Consts.C0, int parametr_funkcji = Consts.C0, bool dziala = true)
+        public C_ButtonIconPanel(string nazwa_kontrolki, int rodzaj_przycisku, Vector2 pozycja_kontrolki, string ikona, string opis, C_But.szablon_funkcji podpieta_funkcja, int cena_jednostki = 0, int parametr_funkcji = 0, bool dziala = true)
             : base(nazwa_kontrolki, pozycja_kontrolki, "", podpieta_funkcja, parametr_funkcji, dziala, false)
         {
             grafika = ikona;
             napis = opis;
-            ilosc = Consts.C0;
+            ilosc = 0;
             rodzaj = rodzaj_przycisku;
             cena = cena_jednostki;
             wymiar.X = C_Zasoby.PobierzZasoby().Grafiki_Interface["but_icons/" + grafika].Width;
@@ -151,14 +151,14 @@ namespace DC2
                 {
                     spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface["but_icons/" + grafika], pozycja, new Color(fade, fade, fade, fade));
                     // An overlay marks the button once at least one has been bought.
-                    if (ilosc > Consts.C0) spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface["but_icons/but_zaz"], pozycja, new Color(fade, fade, fade, fade));
-                    if (rodzaj == 2 && ilosc > 0) C_Czcionka.PobierzCzionki().Napisz("FontP7", ilosc.ToString(), Consts.F08, new Vector2(pozycja.X + Consts.C60, pozycja.Y + Consts.C4), spriteBatch, fade, -1);
+                    if (ilosc > 0) spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface["but_icons/but_zaz"], pozycja, new Color(fade, fade, fade, fade));
+                    if (rodzaj == 2 && ilosc > 0) C_Czcionka.PobierzCzionki().Napisz("FontP7", ilosc.ToString(), 0.8f, new Vector2(pozycja.X + 60, pozycja.Y + 4), spriteBatch, fade, -1);
                 }
                 else
                 {
-                    spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface["but_icons/" + grafika], pozycja, new Color((int)(fade * Consts.F09), (int)(fade * Consts.F09), (int)(fade * Consts.F09), fade));
-                    if (ilosc > Consts.C0) spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface["but_icons/but_zaz"], pozycja, new Color(fade, fade, fade, fade));
-                    if (rodzaj == 2 && ilosc > 0) C_Czcionka.PobierzCzionki().Napisz("FontP7", ilosc.ToString(), Consts.F08, new Vector2(pozycja.X + Consts.C60, pozycja.Y + Consts.C4), spriteBatch, fade, -1);
+                    spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface["but_icons/" + grafika], pozycja, new Color((int)(fade * 0.9f), (int)(fade * 0.9f), (int)(fade * 0.9f), fade));
+                    if (ilosc > 0) spriteBatch.Draw(C_Zasoby.PobierzZasoby().Grafiki_Interface["but_icons/but_zaz"], pozycja, new Color(fade, fade, fade, fade));
+                    if (rodzaj == 2 && ilosc > 0) C_Czcionka.PobierzCzionki().Napisz("FontP7", ilosc.ToString(), 0.8f, new Vector2(pozycja.X + 60, pozycja.Y + 4), spriteBatch, fade, -1);
                 }
             }
         }
@@ -184,15 +184,15 @@ namespace DC2
                     // nothing and keeps ilosc at 1.
                     if (najechanie_kursorem && C_Mysz.PobierzMysz().Klik(0) && C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].perta7 >= cena)
                     {
-                        if (ilosc == Consts.C0) C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].perta7 -= cena;
-                        ilosc = Consts.C1;
+                        if (ilosc == 0) C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].perta7 -= cena;
+                        ilosc = 1;
                     }
                     // Clicking button 2 on a bought toggle refunds the full price.
-                    if (najechanie_kursorem && C_Mysz.PobierzMysz().Klik(Consts.C2) && ilosc == Consts.C1)
+                    if (najechanie_kursorem && C_Mysz.PobierzMysz().Klik(2) && ilosc == 1)
                     {
                         C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].perta7 += cena;
-                        ilosc = Consts.C0;
-                        C_Muzyka.PobierzMuzyke().OdtworzDzwiek("button", Consts.F1, Consts.F0);
+                        ilosc = 0;
+                        C_Muzyka.PobierzMuzyke().OdtworzDzwiek("button", 1f, 0f);
                     }
                 }
 
@@ -204,11 +204,11 @@ namespace DC2
                         ilosc++;
                         C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].perta7 -= cena;
                     }
-                    if (najechanie_kursorem && C_Mysz.PobierzMysz().Klik(Consts.C2) && ilosc > Consts.C0)
+                    if (najechanie_kursorem && C_Mysz.PobierzMysz().Klik(2) && ilosc > 0)
                     {
                         ilosc--;
                         C_Potyczka.PobierzPotyczke().gracze[C_Potyczka.PobierzPotyczke().moj_indeks].perta7 += cena;
-                        C_Muzyka.PobierzMuzyke().OdtworzDzwiek("button", Consts.F1, Consts.F0);
+                        C_Muzyka.PobierzMuzyke().OdtworzDzwiek("button", 1f, 0f);
                     }
                 }
 
