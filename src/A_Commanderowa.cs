@@ -20,18 +20,11 @@ namespace DC2
             this.zasieg = 260;
             this.predkosc = 14;
 
-            bool flag = false;
-            try
+            lock (C_Potyczka.PobierzPotyczke().jednostki.jednostki)
             {
-                System.Threading.Monitor.Enter(C_Potyczka.PobierzPotyczke().jednostki.jednostki, ref flag);
                 // Aims at the sender's current target; the sender's wrog must be a valid key in
                 // jednostki when this runs.
                 this.kierunek = Vektor(this.pozycja, C_Potyczka.PobierzPotyczke().jednostki.jednostki[nadawca.wrog].pozycja);
-            }
-            finally
-            {
-                if (flag)
-                    System.Threading.Monitor.Exit(C_Potyczka.PobierzPotyczke().jednostki.jednostki);
             }
 
             // Adds scatter of up to about ±0.04 per axis, assuming Losowa returns 0 to 640; the

@@ -24,18 +24,11 @@ namespace DC2
             predkosc = 12;
             rozrzut = 0.01f;
 
-            bool a=false;
             // The unit list is locked while the target position is read, since units are updated
             // on other threads.
-            object blokada = C_Potyczka.PobierzPotyczke().jednostki.jednostki;
-            try
+            lock (C_Potyczka.PobierzPotyczke().jednostki.jednostki)
             {
-                Monitor.Enter(blokada, ref a);
                 kierunek = Vektor(pozycja, C_Potyczka.PobierzPotyczke().jednostki.jednostki[nadawca.wrog].pozycja);
-            }
-            finally
-            {
-                if (a) Monitor.Exit(blokada);
             }
             // Adds a random offset of up to ±0.005 per axis (rozrzut × ±0.5) to the unit
             // direction.

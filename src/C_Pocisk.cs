@@ -88,48 +88,27 @@ namespace DC2
                 {
                     //kolor, a potem hp jednostki, na której znajduje się pocisk
                     int pozycja_jednostki;
-                    bool flag = false;
-                    try
+                    lock (C_Potyczka.PobierzPotyczke().jednostki.jednostki)
                     {
-                        Monitor.Enter(C_Potyczka.PobierzPotyczke().jednostki.jednostki, ref flag);
                         pozycja_jednostki = C_Potyczka.PobierzPotyczke().jednostki.jednostki[C_Potyczka.PobierzPotyczke().jednostki.ZwrocIndeksJednostkiNaPozycji(PozycjaP)].kolor;
-                    }
-                    finally
-                    {
-                        if (flag)
-                            Monitor.Exit(C_Potyczka.PobierzPotyczke().jednostki.jednostki);
                     }
 
                     // pozycja_jednostki holds the colour first, then is reused for the hp.
                     if (C_Potyczka.PobierzPotyczke().jednostki.Relacja(pozycja_jednostki, this.kolor) == E_Relacja.Wrog)
                     {
-                        bool flag2 = false;
-                        try
+                        lock (C_Potyczka.PobierzPotyczke().jednostki.jednostki)
                         {
-                            Monitor.Enter(C_Potyczka.PobierzPotyczke().jednostki.jednostki, ref flag2);
                             pozycja_jednostki = C_Potyczka.PobierzPotyczke().jednostki.jednostki[C_Potyczka.PobierzPotyczke().jednostki.ZwrocIndeksJednostkiNaPozycji(PozycjaP)].hp;
-                        }
-                        finally
-                        {
-                            if (flag2)
-                                Monitor.Exit(C_Potyczka.PobierzPotyczke().jednostki.jednostki);
                         }
 
                         if (pozycja_jednostki > 0)
                         {
-                            bool flag3 = false;
-                            try
+                            lock (C_Potyczka.PobierzPotyczke().jednostki.jednostki)
                             {
-                                Monitor.Enter(C_Potyczka.PobierzPotyczke().jednostki.jednostki, ref flag3);
                                 C_Potyczka.PobierzPotyczke().jednostki.jednostki[C_Potyczka.PobierzPotyczke().jednostki.ZwrocIndeksJednostkiNaPozycji(PozycjaP)].ZostalaZaatakowana(true);
                                 // Damage depends on the target's armour type, e.g. against pojH
                                 // armour an A_Commanderowa deals 50.
                                 C_Potyczka.PobierzPotyczke().jednostki.jednostki[C_Potyczka.PobierzPotyczke().jednostki.ZwrocIndeksJednostkiNaPozycji(PozycjaP)].hp -= this.atak[(int)C_Potyczka.PobierzPotyczke().jednostki.jednostki[C_Potyczka.PobierzPotyczke().jednostki.ZwrocIndeksJednostkiNaPozycji(PozycjaP)].pancerz];
-                            }
-                            finally
-                            {
-                                if (flag3)
-                                    Monitor.Exit(C_Potyczka.PobierzPotyczke().jednostki.jednostki);
                             }
                             // A shot hits at most one unit, then is flagged for removal.
                             UsunMnie();

@@ -274,17 +274,10 @@ namespace DC2
             // projectile from looking up a missing key.
             if (wrog != -1)
             {
-                bool flag = false;
-                try
+                lock (C_Potyczka.PobierzPotyczke().jednostki.jednostki)
                 {
-                    System.Threading.Monitor.Enter(C_Potyczka.PobierzPotyczke().jednostki.jednostki, ref flag);
                     if (!C_Potyczka.PobierzPotyczke().jednostki.jednostki.ContainsKey(wrog))
                         wrog = -1;
-                }
-                finally
-                {
-                    if (flag)
-                        System.Threading.Monitor.Exit(C_Potyczka.PobierzPotyczke().jednostki.jednostki);
                 }
             }
 

@@ -295,19 +295,12 @@ namespace DC2
             // elsewhere drops to -1 before the shot check below uses it.
             if (wrog != -1)
             {
-                bool lockTaken = false;
-                var jednostki = C_Potyczka.PobierzPotyczke().jednostki.jednostki;
-                try
+                lock (C_Potyczka.PobierzPotyczke().jednostki.jednostki)
                 {
-                    System.Threading.Monitor.Enter(jednostki, ref lockTaken);
                     if (!C_Potyczka.PobierzPotyczke().jednostki.jednostki.ContainsKey(wrog))
                     {
                         wrog = -1;
                     }
-                }
-                finally
-                {
-                    if (lockTaken) System.Threading.Monitor.Exit(jednostki);
                 }
             }
 
