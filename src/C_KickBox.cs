@@ -13,26 +13,15 @@ namespace DC2
 	{
 		public string grafika;
 		public delegate void szablon_funkcji( int x = 0);
-		private szablon_funkcji d;
 		public int parametr;
-		public event szablon_funkcji funkcja
-		{
-			add
-			{
-				this.d = (szablon_funkcji) Delegate.Combine( this.d, value);
-			}
-			remove
-			{
-				this.d = (szablon_funkcji) Delegate.Remove( this.d, value);
-			}
-		}
+		public event szablon_funkcji funkcja;
 		public C_KickBox( string nazwa_kontrolki, Vector2 pozycja_kontrolki, szablon_funkcji podpieta_funkcja, int parametr_funkcji = 0, bool dziala = true): 
 			base( nazwa_kontrolki, pozycja_kontrolki)
 		{
 			sterowalna = true;
 			// The passed function is wrapped in a new delegate, so a null argument throws here
 			// rather than at the click.
-			this.d = new szablon_funkcji( podpieta_funkcja.Invoke);
+			this.funkcja = new szablon_funkcji( podpieta_funkcja.Invoke);
 			this.enabled = dziala;
 			this.parametr = parametr_funkcji;
 			// Bounds come from the unfocused sprite; kick_1 is assumed to be the same size.
@@ -53,19 +42,14 @@ namespace DC2
 		public override int Obsluga( )
 		{
 			bool flaga = false;
-			MouseState mysz = C_Mysz.PobierzMysz().Stan();
 
-            // The bounds test includes both edges, so the hit area is one pixel wider and taller
-            // than the sprite.
-            if (mysz.X >= pozycja.X)
+			// The bounds test includes both edges, so the hit area is one pixel wider and taller
+			// than the sprite.
+			if( C_Mysz.PobierzMysz().Stan().X >= pozycja.X)
 			{
-				MouseState kursor = C_Mysz.PobierzMysz().Stan();
-
-                if (kursor.X <= pozycja.X + wymiar.X)
+				if( C_Mysz.PobierzMysz().Stan().X <= pozycja.X + wymiar.X)
 				{
-					MouseState kursor2 = C_Mysz.PobierzMysz().Stan();
-
-                    if (kursor2.Y >= pozycja.Y)
+					if( C_Mysz.PobierzMysz().Stan().Y >= pozycja.Y)
 					{
 						if( C_Mysz.PobierzMysz().Stan().Y <= pozycja.Y + wymiar.Y)
 						{
@@ -74,14 +58,14 @@ namespace DC2
 					}
 				}
 			}
-			if( d != null)
+			if( funkcja != null)
 			{
 				// Enter fires whether or not the box is under the mouse, once per press, and
 				// only while the box is enabled.
 				if( enabled && (C_Klawiatura.PobierzKlawiature().Push( Keys.Enter) || (flaga && C_Mysz.PobierzMysz().Klik( ( int) C_Mysz.PrzyciskMyszy.Lewy))))
 				{
 					C_Muzyka.PobierzMuzyke().OdtworzDzwiek( "button", 1f, 0f);
-					d( parametr);
+					funkcja( parametr);
 					// 20 reports that the action ran; 0 means nothing happened.
 					return 20;
 				}

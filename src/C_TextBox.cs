@@ -17,15 +17,15 @@ namespace DC2
 
 
         public delegate void szablon_funkcji(string text = "");
-        private szablon_funkcji f;
+        private szablon_funkcji podpieta_funkcja;
         /// <summary>
         /// Handlers added here are combined with the one passed to the constructor; Enter sends the
         /// text only if at least one is attached.
         /// </summary>
         public event szablon_funkcji funkcja
         {
-            add { f += value; }
-            remove { f -= value; }
+            add { podpieta_funkcja += value; }
+            remove { podpieta_funkcja -= value; }
         }
         public string napis=""; //tekst wprowadzony w textboksie
         public String czcionka; //jakiej czcionki używa textbox
@@ -50,7 +50,7 @@ namespace DC2
             czcionka = rodzaj_czcionki; //nazwa czcionki
             skala = skala_czcionki; 
             wymiar = rozmiar_kontrolki; 
-            f = podpieta_funkcja;
+            this.podpieta_funkcja = podpieta_funkcja;
 
             
 
@@ -304,9 +304,9 @@ namespace DC2
                 last_znak = "";
                 // An empty field is never sent; after sending, the field is cleared and input
                 // waits 20 calls, so a held Enter does not send again.
-                if (C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown(Keys.Enter) == true && f != null && napis.Length > 0)
+                if (C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown(Keys.Enter) == true && podpieta_funkcja != null && napis.Length > 0)
                 {
-                    f(napis);
+                    podpieta_funkcja(napis);
                     napis = "";
                     czekaj = 20; //nie trzeba za dlugo czekac, bo czekanie wymagalo przycisku enter - wystepowanie wyjatkow.
                 }

@@ -13,18 +13,7 @@ namespace DC2
 	{
 		public string grafika;
 		public delegate void szablon_funkcji( int x = 0);
-		private szablon_funkcji e;
-		public event szablon_funkcji funkcja
-		{
-			add
-			{
-				this.e = (szablon_funkcji) Delegate.Combine( this.e, value);
-			}
-			remove
-			{
-				this.e = (szablon_funkcji) Delegate.Remove( this.e, value);
-			}
-		}
+		public event szablon_funkcji funkcja;
 		public int parametr;
 		public string napis;
 		public int stan;
@@ -39,7 +28,7 @@ namespace DC2
 			sterowalna = true;
 			napis = tekst;
 			// The function is wrapped at construction, so a null podpieta_funkcja throws here.
-			e = new szablon_funkcji( podpieta_funkcja.Invoke);
+			funkcja = new szablon_funkcji( podpieta_funkcja.Invoke);
 			enabled = dziala;
 			parametr = parametr_funkcji;
 			stan = 0;
@@ -51,7 +40,7 @@ namespace DC2
 		}
 		protected void Funkcja() 
 		{
-			this.e( this.parametr);
+			this.funkcja( this.parametr);
 		}
 		public override int Obsluga( )
 		{
@@ -59,17 +48,12 @@ namespace DC2
 			if( this.enabled && !this.ukryta)
 			{
 				bool flaga = false;
-                MouseState mysz = C_Mysz.PobierzMysz().Stan();
 
-                if (mysz.X >= pozycja.X)
+				if( C_Mysz.PobierzMysz().Stan().X >= pozycja.X)
 				{
-                    MouseState kursor = C_Mysz.PobierzMysz().Stan();
-
-                    if (kursor.X <= pozycja.X + wymiar.X)
+					if( C_Mysz.PobierzMysz().Stan().X <= pozycja.X + wymiar.X)
 					{
-						MouseState kursor2 = C_Mysz.PobierzMysz().Stan();
-
-                        if (kursor2.Y >= pozycja.Y)
+						if( C_Mysz.PobierzMysz().Stan().Y >= pozycja.Y)
 						{
 							if( C_Mysz.PobierzMysz().Stan().Y <= pozycja.Y + wymiar.Y)
 							{
@@ -78,14 +62,14 @@ namespace DC2
 						}
 					}
 				}
-				if( e != null)
+				if( funkcja != null)
 				{
 					// Enter triggers every enabled, visible button polled in that frame and
 					// repeats while held, since IsKeyDown checks the level, not a press.
 					if( C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown( Keys.Enter) || (flaga && C_Mysz.PobierzMysz().Klik( ( int) C_Mysz.PrzyciskMyszy.Lewy)))
 					{
 						C_Muzyka.PobierzMuzyke().OdtworzDzwiek( "button", 1f, 0f);
-						this.e( parametr);
+						this.funkcja( parametr);
 						return 20;
 					}
 					return 0;
