@@ -42,8 +42,8 @@ namespace DC2
         public override void Narysuj(SpriteBatch spriteBatch)
         {
             // The sprite rotation comes from the direction; a zero Y component divides by zero.
-            float a = (float)(Math.Atan(-kierunek.X / kierunek.Y));
-            spriteBatch.Draw(C_Zasoby.PobierzZasoby().Weapons["trsc//reaperowa"], pozycja + korekta_grafiki - (C_Potyczka.PobierzPotyczke().kamera.PozycjaV()), null, new Color(natezenie, natezenie, natezenie, natezenie), a, Vector2.Zero, Vector2.One, SpriteEffects.None, 0f);
+            float obrot = (float)(Math.Atan(-kierunek.X / kierunek.Y));
+            spriteBatch.Draw(C_Zasoby.PobierzZasoby().Weapons["trsc//reaperowa"], pozycja + korekta_grafiki - (C_Potyczka.PobierzPotyczke().kamera.PozycjaV()), null, new Color(natezenie, natezenie, natezenie, natezenie), obrot, Vector2.Zero, Vector2.One, SpriteEffects.None, 0f);
         }
 
         /// <summary>

@@ -47,11 +47,11 @@ namespace DC2
 
         private Vector2 Vektor(Vector2 punkt1, Vector2 punkt2)
         {
-            double absx = punkt2.X - punkt1.X;
-            double absy = punkt2.Y - punkt1.Y;
+            double dx = punkt2.X - punkt1.X;
+            double dy = punkt2.Y - punkt1.Y;
             // Normalizing a zero-length vector gives NaN when both points coincide.
-            double dlugosc = Math.Sqrt(Math.Pow(absx, 2) + Math.Pow(absy, 2));
-            return new Vector2((float)(absx / dlugosc), (float)(absy / dlugosc));
+            double dlugosc = Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2));
+            return new Vector2((float)(dx / dlugosc), (float)(dy / dlugosc));
         }
 
 

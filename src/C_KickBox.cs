@@ -41,7 +41,7 @@ namespace DC2
 		}
 		public override int Obsluga( )
 		{
-			bool flaga = false;
+			bool zawiera = false;
 
 			// The bounds test includes both edges, so the hit area is one pixel wider and taller
 			// than the sprite.
@@ -53,7 +53,7 @@ namespace DC2
 					{
 						if( C_Mysz.PobierzMysz().Stan().Y <= pozycja.Y + wymiar.Y)
 						{
-							flaga = true;
+							zawiera = true;
 						}
 					}
 				}
@@ -62,7 +62,7 @@ namespace DC2
 			{
 				// Enter fires whether or not the box is under the mouse, once per press, and
 				// only while the box is enabled.
-				if( enabled && (C_Klawiatura.PobierzKlawiature().Push( Keys.Enter) || (flaga && C_Mysz.PobierzMysz().Klik( ( int) C_Mysz.PrzyciskMyszy.Lewy))))
+				if( enabled && (C_Klawiatura.PobierzKlawiature().Push( Keys.Enter) || (zawiera && C_Mysz.PobierzMysz().Klik( ( int) C_Mysz.PrzyciskMyszy.Lewy))))
 				{
 					C_Muzyka.PobierzMuzyke().OdtworzDzwiek( "button", 1f, 0f);
 					funkcja( parametr);

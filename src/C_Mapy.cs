@@ -54,7 +54,7 @@ namespace DC2
         {
             if (enabled && !ukryta)
             {
-                int klasztor;
+                int wiersz;
                 bool ponad = false;
 
                 if (C_Mysz.PobierzMysz().Stan().X >= pozycja.X) if (C_Mysz.PobierzMysz().Stan().X <= pozycja.X + wymiar.X) if (C_Mysz.PobierzMysz().Stan().Y >= pozycja.Y) if (C_Mysz.PobierzMysz().Stan().Y <= pozycja.Y + wymiar.Y) ponad = true;
@@ -64,10 +64,10 @@ namespace DC2
                     {
                         // Row index from the click height, using the same 5 px top margin and 30
                         // px row pitch as the draw.
-                        klasztor = (int)(C_Mysz.PobierzMysz().Stan().Y - ((pozycja.Y) + 5)) / 30;
+                        wiersz = (int)(C_Mysz.PobierzMysz().Stan().Y - ((pozycja.Y) + 5)) / 30;
                         // The click only sends the choice over the network; the highlight changes
                         // when Zaznacz_mape is called with the number.
-                        if (klasztor >= 0 && klasztor < lista_plikow.Count()) C_Siec.PobierzSiec().klient.WyslijZaznaczMape(klasztor);
+                        if (wiersz >= 0 && wiersz < lista_plikow.Count()) C_Siec.PobierzSiec().klient.WyslijZaznaczMape(wiersz);
                     }
                 }
             }

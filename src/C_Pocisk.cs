@@ -87,21 +87,21 @@ namespace DC2
                 if (C_Potyczka.PobierzPotyczke().jednostki.ZwrocIndeksJednostkiNaPozycji(PozycjaP) != -1)
                 {
                     //kolor, a potem hp jednostki, na której znajduje się pocisk
-                    int pozycja_jednostki;
+                    int cecha_jednostki;
                     lock (C_Potyczka.PobierzPotyczke().jednostki.jednostki)
                     {
-                        pozycja_jednostki = C_Potyczka.PobierzPotyczke().jednostki.jednostki[C_Potyczka.PobierzPotyczke().jednostki.ZwrocIndeksJednostkiNaPozycji(PozycjaP)].kolor;
+                        cecha_jednostki = C_Potyczka.PobierzPotyczke().jednostki.jednostki[C_Potyczka.PobierzPotyczke().jednostki.ZwrocIndeksJednostkiNaPozycji(PozycjaP)].kolor;
                     }
 
-                    // pozycja_jednostki holds the colour first, then is reused for the hp.
-                    if (C_Potyczka.PobierzPotyczke().jednostki.Relacja(pozycja_jednostki, this.kolor) == E_Relacja.Wrog)
+                    // cecha_jednostki holds the colour first, then is reused for the hp.
+                    if (C_Potyczka.PobierzPotyczke().jednostki.Relacja(cecha_jednostki, this.kolor) == E_Relacja.Wrog)
                     {
                         lock (C_Potyczka.PobierzPotyczke().jednostki.jednostki)
                         {
-                            pozycja_jednostki = C_Potyczka.PobierzPotyczke().jednostki.jednostki[C_Potyczka.PobierzPotyczke().jednostki.ZwrocIndeksJednostkiNaPozycji(PozycjaP)].hp;
+                            cecha_jednostki = C_Potyczka.PobierzPotyczke().jednostki.jednostki[C_Potyczka.PobierzPotyczke().jednostki.ZwrocIndeksJednostkiNaPozycji(PozycjaP)].hp;
                         }
 
-                        if (pozycja_jednostki > 0)
+                        if (cecha_jednostki > 0)
                         {
                             lock (C_Potyczka.PobierzPotyczke().jednostki.jednostki)
                             {

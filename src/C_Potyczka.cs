@@ -155,24 +155,24 @@ namespace DC2
 
         private void ObslugaBierna()
         {
-            System.Diagnostics.Stopwatch watek1 = new System.Diagnostics.Stopwatch();
+            System.Diagnostics.Stopwatch stoper = new System.Diagnostics.Stopwatch();
 
-            watek1.Restart();
+            stoper.Restart();
             panelgry.Odswierz();
-            Game1.PobierzGame().debuging.Pomiar("panelgry.odswiez -", watek1.ElapsedMilliseconds.ToString());
-            watek1.Restart();
+            Game1.PobierzGame().debuging.Pomiar("panelgry.odswiez -", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             kamera.Poruszanie();
-            Game1.PobierzGame().debuging.Pomiar("kamera.poruszanie", watek1.ElapsedMilliseconds.ToString());
-            watek1.Restart();
+            Game1.PobierzGame().debuging.Pomiar("kamera.poruszanie", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             interakcja.Obsluga();            
-            Game1.PobierzGame().debuging.Pomiar("interakcja.obsluga -", watek1.ElapsedMilliseconds.ToString());
-            watek1.Restart();
+            Game1.PobierzGame().debuging.Pomiar("interakcja.obsluga -", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             dzwiekigry.Obsluga();
-            Game1.PobierzGame().debuging.Pomiar("dzwiekigry.obsluga", watek1.ElapsedMilliseconds.ToString());
-            watek1.Restart();
+            Game1.PobierzGame().debuging.Pomiar("dzwiekigry.obsluga", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             for (int i = 0; i < 8; i++)
                 if (graja[i]) gracze[i].Odswierz();
-            Game1.PobierzGame().debuging.Pomiar("gracze - odswiez", watek1.ElapsedMilliseconds.ToString());
+            Game1.PobierzGame().debuging.Pomiar("gracze - odswiez", stoper.ElapsedMilliseconds.ToString());
         }
 
         /// <summary>
@@ -181,20 +181,20 @@ namespace DC2
         /// </summary>
         private void ObslugaAktywna()
         {
-            System.Diagnostics.Stopwatch watek1 = new System.Diagnostics.Stopwatch();
+            System.Diagnostics.Stopwatch stoper = new System.Diagnostics.Stopwatch();
 
-            watek1.Restart();
+            stoper.Restart();
             mapa.Obsluga();
-            Game1.PobierzGame().debuging.Pomiar("mapa.obsluga", watek1.ElapsedMilliseconds.ToString());
-            watek1.Restart();
+            Game1.PobierzGame().debuging.Pomiar("mapa.obsluga", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             jednostki.ObslugaWielowatkowa();
-            Game1.PobierzGame().debuging.Pomiar("jednostki.ObslugaWielowatkowa", watek1.ElapsedMilliseconds.ToString());
-            watek1.Restart();
+            Game1.PobierzGame().debuging.Pomiar("jednostki.ObslugaWielowatkowa", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             jednostki.Obsluga();
-            Game1.PobierzGame().debuging.Pomiar("jednostki.Obsluga", watek1.ElapsedMilliseconds.ToString());
-            watek1.Restart();
+            Game1.PobierzGame().debuging.Pomiar("jednostki.Obsluga", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             pociski.Obsluga();
-            Game1.PobierzGame().debuging.Pomiar("pociski.Obslug", watek1.ElapsedMilliseconds.ToString());
+            Game1.PobierzGame().debuging.Pomiar("pociski.Obslug", stoper.ElapsedMilliseconds.ToString());
             minuta++;
             // 600 turns make an hour and hours run 0 to 35, so a day is 36 × 600 = 21600 turns.
             if (minuta >= 600)
@@ -287,36 +287,36 @@ namespace DC2
         void WatekNarysujPotyczke(object sb)
         {
             SpriteBatch spriteBatch = (SpriteBatch)sb;
-            System.Diagnostics.Stopwatch watek = new System.Diagnostics.Stopwatch();
+            System.Diagnostics.Stopwatch stoper = new System.Diagnostics.Stopwatch();
 
-            watek.Restart();
+            stoper.Restart();
             mapa.NarysujMape(spriteBatch, 0);
-            Game1.PobierzGame().debuging.Pomiar("mapa.NarysujMape", watek.ElapsedMilliseconds.ToString());
-            watek.Restart();
+            Game1.PobierzGame().debuging.Pomiar("mapa.NarysujMape", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             mapa.NarysujObiekty(spriteBatch);
-            Game1.PobierzGame().debuging.Pomiar("mapa.NarysujObiekty", watek.ElapsedMilliseconds.ToString());
-            watek.Restart();
+            Game1.PobierzGame().debuging.Pomiar("mapa.NarysujObiekty", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             NarysujSrodkowaWarstwe(spriteBatch);
-            Game1.PobierzGame().debuging.Pomiar("NarysujSrodkowaWarstwe", watek.ElapsedMilliseconds.ToString());
-            watek.Restart();
+            Game1.PobierzGame().debuging.Pomiar("NarysujSrodkowaWarstwe", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             jednostki.NarysujJednostkiPowietrzne(spriteBatch);
-            Game1.PobierzGame().debuging.Pomiar("jednostki.NarysujJednostkiPowietrzne", watek.ElapsedMilliseconds.ToString());
-            watek.Restart();
+            Game1.PobierzGame().debuging.Pomiar("jednostki.NarysujJednostkiPowietrzne", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             pociski.NarysujPociski(spriteBatch);
-            Game1.PobierzGame().debuging.Pomiar("pociski.NarysujPociski", watek.ElapsedMilliseconds.ToString());
-            watek.Restart();
+            Game1.PobierzGame().debuging.Pomiar("pociski.NarysujPociski", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             NarysujFiltrNocy(spriteBatch);
-            Game1.PobierzGame().debuging.Pomiar("NarysujFiltrNocy", watek.ElapsedMilliseconds.ToString());
-            watek.Restart();
+            Game1.PobierzGame().debuging.Pomiar("NarysujFiltrNocy", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
 
             mapa.NarysujMgleWojny(spriteBatch);
-            Game1.PobierzGame().debuging.Pomiar("NarysujMgleWojny", watek.ElapsedMilliseconds.ToString());
-            watek.Restart();
+            Game1.PobierzGame().debuging.Pomiar("NarysujMgleWojny", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             jednostki.NarysujHpJednostek(spriteBatch);
-            Game1.PobierzGame().debuging.Pomiar("NarysujHpJednostek", watek.ElapsedMilliseconds.ToString());
-            watek.Restart();
+            Game1.PobierzGame().debuging.Pomiar("NarysujHpJednostek", stoper.ElapsedMilliseconds.ToString());
+            stoper.Restart();
             interakcja.NarysujInterface(spriteBatch);
-            Game1.PobierzGame().debuging.Pomiar("NarysujInterface", watek.ElapsedMilliseconds.ToString());
+            Game1.PobierzGame().debuging.Pomiar("NarysujInterface", stoper.ElapsedMilliseconds.ToString());
         }
 
         /// <summary>

@@ -181,21 +181,21 @@ namespace DC2
 
                 this.magazynek = this.magazynek_max;
 
-                // Next(0, 3) returns 0 to 2, so the num == 3 branch is never taken.
-                int num = random.Next(0, 3);
-                if (num == 0)
+                // Next(0, 3) returns 0 to 2, so the dzwiek == 3 branch is never taken.
+                int dzwiek = random.Next(0, 3);
+                if (dzwiek == 0)
                 {
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("reap\\mechwea", this.PozycjaP, 1.0f, false);
                 }
-                if (num == 1)
+                if (dzwiek == 1)
                 {
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("reap\\mechwea2", this.PozycjaP, 1.0f, false);
                 }
-                if (num == 2)
+                if (dzwiek == 2)
                 {
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("reap\\mechwea3", this.PozycjaP, 1.0f, false);
                 }
-                if (num == 3)
+                if (dzwiek == 3)
                 {
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("reap\\mechwea3", this.PozycjaP, 1.0f, false);
                 }
@@ -215,16 +215,16 @@ namespace DC2
                 this.klatka_max = 16;
                 this.klatka_int_max = 7;
                 // Next(0, 2) returns 0 or 1, so only the first two death sounds are chosen.
-                int num2 = random.Next(0, 2);
-                if (num2 == 0)
+                int dzwiek = random.Next(0, 2);
+                if (dzwiek == 0)
                 {
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("reap\\mechdea", this.PozycjaP, 1.0f, false);
                 }
-                if (num2 == 1)
+                if (dzwiek == 1)
                 {
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("reap\\mechdea1", this.PozycjaP, 1.0f, false);
                 }
-                if (num2 == 2)
+                if (dzwiek == 2)
                 {
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("reap\\mechdea1", this.PozycjaP, 1.0f, false);
                 }
@@ -323,21 +323,21 @@ namespace DC2
             {
                 ((C_zakladka0)Game1.PobierzGame().menu.Ekran("potyczka").Kontrolka("zakladka0")).Pokaz(this.rodzaj, 0);
                 Random random = new Random();
-                // Next(0, 3) gives 0 to 2, so the num == 3 branch is never taken.
-                int num = random.Next(0, 3);
-                if (num == 0)
+                // Next(0, 3) gives 0 to 2, so the dzwiek == 3 branch is never taken.
+                int dzwiek = random.Next(0, 3);
+                if (dzwiek == 0)
                 {
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("reap\\mech1sel", this.PozycjaP, 1.0f, true);
                 }
-                if (num == 1)
+                if (dzwiek == 1)
                 {
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("reap\\mech2sel", this.PozycjaP, 1.0f, true);
                 }
-                if (num == 2)
+                if (dzwiek == 2)
                 {
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("reap\\mech3sel", this.PozycjaP, 1.0f, true);
                 }
-                if (num == 3)
+                if (dzwiek == 3)
                 {
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("reap\\mech3sel", this.PozycjaP, 1.0f, true);
                 }

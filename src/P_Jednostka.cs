@@ -425,11 +425,11 @@ namespace DC2
         /// </summary>
         protected int KatPozycjiNaObrot(Point punkt1, Point punkt2)
         {
-            double przyprostokatna = punkt1.X - punkt2.X;
-            double przeciwprostokatna = punkt1.Y - punkt2.Y;
-            double hipotenuza = Math.Sqrt(Math.Pow(przyprostokatna, 2) + Math.Pow(przeciwprostokatna, 2));
-            double kat1 = Math.Asin(przyprostokatna / hipotenuza);
-            double kat2 = Math.Acos(przeciwprostokatna / hipotenuza);
+            double dx = punkt1.X - punkt2.X;
+            double dy = punkt1.Y - punkt2.Y;
+            double hipotenuza = Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2));
+            double kat1 = Math.Asin(dx / hipotenuza);
+            double kat2 = Math.Acos(dy / hipotenuza);
             if (kat2 >= 0 && kat2 <= 0.46)
                 return 0;
             if (kat2 >= 0.46 && kat2 <= 1.11)
@@ -709,7 +709,7 @@ namespace DC2
             List<Point> sprawdzane = new List<Point>();
             List<Point> nastepne = new List<Point>();
             int i, j, x, y;
-            Point ja = new Point(PozycjaP.X, PozycjaP.Y);
+            Point najblizsze = new Point(PozycjaP.X, PozycjaP.Y);
             Point wymiary_mapy = C_Potyczka.PobierzPotyczke().mapa.wymiar;
             for (i = 0; i < wymiary_mapy.X; i++)
                 for (j = 0; j < wymiary_mapy.Y; j++)
@@ -737,72 +737,72 @@ namespace DC2
                         nastepne.Add(new Point(x - 1, y));
                         // Tracks the reached tile nearest to cel in straight-line distance, so
                         // that an unreachable target still gives a partial route.
-                        if (OdlegloscPunktow(cel, new Point(x - 1, y)) < OdlegloscPunktow(cel, ja))
+                        if (OdlegloscPunktow(cel, new Point(x - 1, y)) < OdlegloscPunktow(cel, najblizsze))
                         {
-                            ja = new Point(x - 1, y);
+                            najblizsze = new Point(x - 1, y);
                         }
                     }
                     if (y - 1 >= 0 && siatka[x, y - 1] == -1)
                     {
                         siatka[x, y - 1] = siatka[x, y] + 1;
                         nastepne.Add(new Point(x, y - 1));
-                        if (OdlegloscPunktow(cel, new Point(x, y - 1)) < OdlegloscPunktow(cel, ja))
+                        if (OdlegloscPunktow(cel, new Point(x, y - 1)) < OdlegloscPunktow(cel, najblizsze))
                         {
-                            ja = new Point(x, y - 1);
+                            najblizsze = new Point(x, y - 1);
                         }
                     }
                     if (x + 1 < wymiary_mapy.X && siatka[x + 1, y] == -1)
                     {
                         siatka[x + 1, y] = siatka[x, y] + 1;
                         nastepne.Add(new Point(x + 1, y));
-                        if (OdlegloscPunktow(cel, new Point(x + 1, y)) < OdlegloscPunktow(cel, ja))
+                        if (OdlegloscPunktow(cel, new Point(x + 1, y)) < OdlegloscPunktow(cel, najblizsze))
                         {
-                            ja = new Point(x + 1, y);
+                            najblizsze = new Point(x + 1, y);
                         }
                     }
                     if (y + 1 < wymiary_mapy.Y && siatka[x, y + 1] == -1)
                     {
                         siatka[x, y + 1] = siatka[x, y] + 1;
                         nastepne.Add(new Point(x, y + 1));
-                        if (OdlegloscPunktow(cel, new Point(x, y + 1)) < OdlegloscPunktow(cel, ja))
+                        if (OdlegloscPunktow(cel, new Point(x, y + 1)) < OdlegloscPunktow(cel, najblizsze))
                         {
-                            ja = new Point(x, y + 1);
+                            najblizsze = new Point(x, y + 1);
                         }
                     }
                     if (x - 1 >= 0 && y - 1 >= 0 && siatka[x - 1, y - 1] == -1)
                     {
                         siatka[x - 1, y - 1] = siatka[x, y] + 1;
                         nastepne.Add(new Point(x - 1, y - 1));
-                        if (OdlegloscPunktow(cel, new Point(x - 1, y - 1)) < OdlegloscPunktow(cel, ja))
+                        if (OdlegloscPunktow(cel, new Point(x - 1, y - 1)) < OdlegloscPunktow(cel, najblizsze))
                         {
-                            ja = new Point(x - 1, y - 1);
+                            najblizsze = new Point(x - 1, y - 1);
                         }
                     }
                     if (x + 1 < wymiary_mapy.X && y + 1 < wymiary_mapy.Y && siatka[x + 1, y + 1] == -1)
                     {
                         siatka[x + 1, y + 1] = siatka[x, y] + 1;
                         nastepne.Add(new Point(x + 1, y + 1));
-                        if (OdlegloscPunktow(cel, new Point(x + 1, y + 1)) < OdlegloscPunktow(cel, ja))
+                        if (OdlegloscPunktow(cel, new Point(x + 1, y + 1)) < OdlegloscPunktow(cel, najblizsze))
                         {
-                            ja = new Point(x + 1, y + 1);
+                            najblizsze = new Point(x + 1, y + 1);
                         }
                     }
                     if (x - 1 >= 0 && y + 1 < wymiary_mapy.Y && siatka[x - 1, y + 1] == -1)
                     {
                         siatka[x - 1, y + 1] = siatka[x, y] + 1;
                         nastepne.Add(new Point(x - 1, y + 1));
-                        if (OdlegloscPunktow(cel, new Point(x - 1, y + 1)) < OdlegloscPunktow(cel, ja))
+                        if (OdlegloscPunktow(cel, new Point(x - 1, y + 1)) < OdlegloscPunktow(cel, najblizsze))
                         {
-                            ja = new Point(x - 1, y + 1);
+                            najblizsze = new Point(x - 1, y + 1);
                         }
                     }
                     if (x + 1 < wymiary_mapy.X && y - 1 >= 0 && siatka[x + 1, y - 1] == -1)
                     {
                         siatka[x + 1, y - 1] = siatka[x, y] + 1;
                         nastepne.Add(new Point(x + 1, y - 1));
-                        if (OdlegloscPunktow(cel, new Point(x + 1, y - 1)) < OdlegloscPunktow(cel, ja))
+                        if (OdlegloscPunktow(cel, new Point(x + 1, y - 1)) < OdlegloscPunktow(cel, najblizsze))
                         {
-                            ja = new Point(x + 1, y - 1);
+                            najblizsze = new Point(x + 1, y - 1);
                         }
                     }
 
@@ -811,13 +811,13 @@ namespace DC2
                 sprawdzane.AddRange(nastepne);
                 nastepne.Clear();
             } while (sprawdzane.Count > 0);
-            // ja still being the unit's own tile means no reached tile came closer to cel than the
+            // najblizsze still being the unit's own tile means no reached tile came closer to cel than the
             // unit, so there is no route.
-            if (ja == this.PozycjaP)
+            if (najblizsze == this.PozycjaP)
                 return false;
             // The target is replaced by the closest reachable tile, so the caller builds a route
             // to that tile and not to the requested one.
-            cel = ja;
+            cel = najblizsze;
             return true;
         }
 
@@ -835,7 +835,7 @@ namespace DC2
         /// </summary>
         protected bool WyznaczTrase()
         {
-            Point zmienna = new Point(-1, -1);
+            Point najblizsze = new Point(-1, -1);
             Point wymiary_mapy = C_Potyczka.PobierzPotyczke().mapa.wymiar;
             bool daje_sie = false;
             for (int i = 0; i < wymiary_mapy.X; i++)
@@ -854,15 +854,15 @@ namespace DC2
                         if (j >= 0 && j < wymiary_mapy.X && k >= 0 && k < wymiary_mapy.Y && siatka[j, k] == -1 && WSasiedztwieTrasy(j, k, i, wymiary_mapy))
                         {
                             siatka[j, k] = i;
-                            if ((zmienna.X == -1 && zmienna.Y == -1))
+                            if ((najblizsze.X == -1 && najblizsze.Y == -1))
                             {
-                                zmienna.X = j;
-                                zmienna.Y = k;
+                                najblizsze.X = j;
+                                najblizsze.Y = k;
                             }
-                            else if(Math.Sqrt(Math.Pow(j - cel.X, 2) + Math.Pow(k - cel.Y, 2)) < Math.Sqrt(Math.Pow(zmienna.X - cel.X, 2) + Math.Pow(zmienna.Y - cel.Y, 2)))
+                            else if(Math.Sqrt(Math.Pow(j - cel.X, 2) + Math.Pow(k - cel.Y, 2)) < Math.Sqrt(Math.Pow(najblizsze.X - cel.X, 2) + Math.Pow(najblizsze.Y - cel.Y, 2)))
                             {
-                                zmienna.X = j;
-                                zmienna.Y = k;
+                                najblizsze.X = j;
+                                najblizsze.Y = k;
                             }
                             daje_sie = true;
                             if (j == cel.X && k == cel.Y)
@@ -873,11 +873,11 @@ namespace DC2
                     }
                 if(!daje_sie)
                 {
-                    cel = zmienna;
+                    cel = najblizsze;
                     return false;
                 }
             }
-            cel = zmienna;
+            cel = najblizsze;
             return false;
         }
 

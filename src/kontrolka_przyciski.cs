@@ -47,7 +47,7 @@ namespace DC2
 			// Disabled or hidden buttons ignore Enter and clicks alike.
 			if( this.enabled && !this.ukryta)
 			{
-				bool flaga = false;
+				bool zawiera = false;
 
 				if( C_Mysz.PobierzMysz().Stan().X >= pozycja.X)
 				{
@@ -57,7 +57,7 @@ namespace DC2
 						{
 							if( C_Mysz.PobierzMysz().Stan().Y <= pozycja.Y + wymiar.Y)
 							{
-								flaga = true;
+								zawiera = true;
 							}
 						}
 					}
@@ -66,7 +66,7 @@ namespace DC2
 				{
 					// Enter triggers every enabled, visible button polled in that frame and
 					// repeats while held, since IsKeyDown checks the level, not a press.
-					if( C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown( Keys.Enter) || (flaga && C_Mysz.PobierzMysz().Klik( ( int) C_Mysz.PrzyciskMyszy.Lewy)))
+					if( C_Klawiatura.PobierzKlawiature().Stan().IsKeyDown( Keys.Enter) || (zawiera && C_Mysz.PobierzMysz().Klik( ( int) C_Mysz.PrzyciskMyszy.Lewy)))
 					{
 						C_Muzyka.PobierzMuzyke().OdtworzDzwiek( "button", 1f, 0f);
 						this.funkcja( parametr);
