@@ -29,8 +29,8 @@ namespace DC2
 
             // Adds scatter of up to about ±0.04 per axis, assuming Losowa returns 0 to 640; the
             // vector is not renormalised afterwards.
-            this.kierunek.X += (float)C_Los.PobierzLos().Losowa() / 8000.0f - 0.04f;
-            this.kierunek.Y += (float)C_Los.PobierzLos().Losowa() / 8000.0f - 0.04f;
+            this.kierunek.X += C_Los.PobierzLos().Losowa() / 8000.0f - 0.04f;
+            this.kierunek.Y += C_Los.PobierzLos().Losowa() / 8000.0f - 0.04f;
 
             this.kolor = nadawca.kolor;
             korekta_grafiki = new Vector2(-2, -16);

@@ -43,7 +43,7 @@ namespace DC2
 					{
 						// The colour passed has alpha 0 when no mask is given, unlike the masked
 						// path, which scales the mask alpha by fade too.
-						spriteBatch.Draw( C_Zasoby.PobierzZasoby().Czcionki[rodzaj_czcionki + "/" + litera], pp, new Color( (int) fade, (int) fade, (int) fade, 0));
+						spriteBatch.Draw( C_Zasoby.PobierzZasoby().Czcionki[rodzaj_czcionki + "/" + litera], pp, new Color( fade, fade, fade, 0));
 						// Each glyph advances by its width plus a 1-pixel gap; PodajDlugoscNapisu
 						// uses the same spacing.
 						pp.X += C_Zasoby.PobierzZasoby().Czcionki[rodzaj_czcionki + "/" + litera].Width + 1;
@@ -64,7 +64,7 @@ namespace DC2
 				{
 					if( kolor_maski == -1)
 					{
-						spriteBatch.Draw( C_Zasoby.PobierzZasoby().Czcionki[rodzaj_czcionki + "/" + litera], pp, new Rectangle( 0, 0, C_Zasoby.PobierzZasoby().Czcionki[rodzaj_czcionki + "/" + litera].Width, C_Zasoby.PobierzZasoby().Czcionki[rodzaj_czcionki + "/" + litera].Height), new Color( (int) fade, (int) fade, (int) fade, 0), 0, Vector2.Zero, new Vector2( skala, skala), SpriteEffects.None, 0f);
+						spriteBatch.Draw( C_Zasoby.PobierzZasoby().Czcionki[rodzaj_czcionki + "/" + litera], pp, new Rectangle( 0, 0, C_Zasoby.PobierzZasoby().Czcionki[rodzaj_czcionki + "/" + litera].Width, C_Zasoby.PobierzZasoby().Czcionki[rodzaj_czcionki + "/" + litera].Height), new Color( fade, fade, fade, 0), 0, Vector2.Zero, new Vector2( skala, skala), SpriteEffects.None, 0f);
 						// With scaling the gap stays 1 pixel and is not scaled.
 						pp.X += C_Zasoby.PobierzZasoby().Czcionki[rodzaj_czcionki + "/" + litera].Width * skala + 1;
 					}

@@ -115,7 +115,7 @@ namespace DC2
                         int nextI = i + 1;
                         if (nextI == kontrolki.Count) { nextI = 0; }
                         kontrolki.ElementAt(nextI).Value.UstawFokus(true);
-                        fokus = kontrolki.ElementAt(nextI).Key.ToString();
+                        fokus = kontrolki.ElementAt(nextI).Key;
                         // Recurses to skip controls that cannot take focus. krok counts the
                         // steps, so when all of them are disabled or hidden the walk ends after
                         // one round.
@@ -156,7 +156,7 @@ namespace DC2
                         int nextI = i - 1;
                         if (nextI == -1) { nextI = kontrolki.Count - 1; }
                         kontrolki.ElementAt(nextI).Value.UstawFokus(true);
-                        fokus = kontrolki.ElementAt(nextI).Key.ToString();
+                        fokus = kontrolki.ElementAt(nextI).Key;
                         if (!Kontrolka(fokus).sterowalna || !Kontrolka(fokus).enabled || Kontrolka(fokus).ukryta)
                         {
                             licznik = 0;

@@ -427,7 +427,7 @@ namespace DC2
                 {
                     // Passes grow with the square root of the count, e.g. 100 units give 10 / 2 =
                     // 5 passes, and at least 1; the order may stay partly unsorted across frames.
-                    int ileIter = (int)Math.Sqrt((float)this.listagraficzna.Count)/2;
+                    int ileIter = (int)Math.Sqrt(this.listagraficzna.Count)/2;
                     if (ileIter <= 0)
                         ileIter = 1;
                     for (int c = 0; c < ileIter; c++)

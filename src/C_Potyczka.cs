@@ -284,9 +284,8 @@ namespace DC2
         /// Draw order sets layering: the night filter sits above units and projectiles but below
         /// fog of war, health bars and the interface.
         /// </summary>
-        void WatekNarysujPotyczke(object sb)
+        void WatekNarysujPotyczke(SpriteBatch spriteBatch)
         {
-            SpriteBatch spriteBatch = (SpriteBatch)sb;
             System.Diagnostics.Stopwatch stoper = new System.Diagnostics.Stopwatch();
 
             stoper.Restart();

@@ -151,7 +151,6 @@ namespace DC2
                 paczka_do_wyslania = rozkazy_od_serwera;
                 rozkazy_od_serwera = "";
             }            
-            string graczedo="";
 
             try
             {
@@ -172,10 +171,7 @@ namespace DC2
                     paczki_rozkazow.Add(paczka_do_wyslania);
                     for (int i = 0; i < 8; i++)
                         if (wezly[i].stan == 2)
-                        {
-                            graczedo += i;
                             wezly[i].Wyslij(paczka_do_wyslania);
-                        }
                 }
             }
             catch { C_Konsola.PobierzKonsole().DodajWpis("bledne RozgloscRozkazy2"); }

@@ -77,9 +77,7 @@ namespace DC2{
         /// </summary>
         public void UtrataPolaczenia()
         {
-            // Read but not used afterwards; every lost connection goes to the error screen with
-            // the same message.
-            int tmp_index = klient.moj_indeks;
+            // Every lost connection goes to the error screen with the same message.
             klient.ZamknijKlienta();
             ResetujUstawienia();
             Game1.PobierzGame().menu.ZmienEkran("server_error", true);

@@ -36,7 +36,7 @@ namespace DC2
         {
             do_usuniecia = false;
             // Tile to pixel centre on a 32-pixel grid: tile (3, 5) gives (112, 176).
-            pozycja = new Vector2((float)(pozycja_jednostki.X * 32 + 16), (float)(pozycja_jednostki.Y * 32 + 16));
+            pozycja = new Vector2(pozycja_jednostki.X * 32 + 16, pozycja_jednostki.Y * 32 + 16);
             PozycjaP = pozycja_jednostki;
             zaznaczona = false;
             // -1 for kolor and wrog means no owner colour and no target yet.

@@ -44,8 +44,8 @@ namespace DC2
             Vector2 localPosition = pozycja + korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV();
             // Shadow is offset sideways by tan(angle) times depth; at 45 degrees the shift equals
             // Y plus the sprite height.
-            spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["barrack//spr"], new Vector2(localPosition.X - (float)Math.Tan(MathHelper.ToRadians((float)kat)) * (localPosition.Y + C_Zasoby.PobierzZasoby().Units["barrack//spr"].Height), localPosition.Y), new Color(0, 0, 0, nasycenie));
-            spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["barrack//col"], new Vector2(localPosition.X - (float)Math.Tan(MathHelper.ToRadians((float)kat)) * (localPosition.Y + C_Zasoby.PobierzZasoby().Units["barrack//spr"].Height), localPosition.Y), new Color(0, 0, 0, nasycenie));
+            spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["barrack//spr"], new Vector2(localPosition.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (localPosition.Y + C_Zasoby.PobierzZasoby().Units["barrack//spr"].Height), localPosition.Y), new Color(0, 0, 0, nasycenie));
+            spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["barrack//col"], new Vector2(localPosition.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (localPosition.Y + C_Zasoby.PobierzZasoby().Units["barrack//spr"].Height), localPosition.Y), new Color(0, 0, 0, nasycenie));
         }
         void AnimacjaBudowy()
         {

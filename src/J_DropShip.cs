@@ -362,7 +362,7 @@ namespace DC2
                                 {
                                     if (siatka[x, y] != -2)
                                     {
-                                        return new Vector2((float)(x * 32 + 16), (float)(y * 32 + 16));
+                                        return new Vector2(x * 32 + 16, y * 32 + 16);
                                     }
                                 }
                             }

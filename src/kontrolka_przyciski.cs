@@ -136,7 +136,7 @@ namespace DC2
 			{
 				// Intro frames are named "<grafika>_0_<klatka>", klatka 0 to ilosc_klatek. Unlike
 				// the arrow button, this class does not check ukryta.
-				spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[this.grafika + "/" + this.grafika + "_0_" + this.klatka], this.pozycja, new Color( (int) fade, (int) fade, (int) fade, fade));
+				spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[this.grafika + "/" + this.grafika + "_0_" + this.klatka], this.pozycja, new Color( fade, fade, fade, fade));
 			}
 			else
 			{
@@ -144,19 +144,19 @@ namespace DC2
 				{
 					// Focus selects the "_2_0" sprite and the "MenuL" font before enabled is
 					// checked, so a disabled focused button still looks active.
-					spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[this.grafika + "/" + this.grafika + "_2_0"], this.pozycja, new Color( (int) fade, (int) fade, (int) fade, fade));
+					spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[this.grafika + "/" + this.grafika + "_2_0"], this.pozycja, new Color( fade, fade, fade, fade));
 					C_Czcionka.PobierzCzionki().Napisz( "MenuL", this.napis, 0.6f, new Vector2( this.pozycja.X + this.wymiar.X / 2f - C_Czcionka.PobierzCzionki().PodajDlugoscNapisu( "MenuL", napis, 0.6f) / 2f, this.pozycja.Y + 8), spriteBatch, fade);
 				}
 				else
 				{
 					if( enabled)
 					{
-						spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[this.grafika + "/" + this.grafika + "_1_0"], this.pozycja, new Color( (int) fade, (int) fade, (int) fade, fade));
+						spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[this.grafika + "/" + this.grafika + "_1_0"], this.pozycja, new Color( fade, fade, fade, fade));
 						C_Czcionka.PobierzCzionki().Napisz( "MenuLD", this.napis, 0.6f, new Vector2( this.pozycja.X + this.wymiar.X / 2f - C_Czcionka.PobierzCzionki().PodajDlugoscNapisu( "MenuLD", napis, 0.6f) / 2f, this.pozycja.Y + 8), spriteBatch, fade);
 					}
 					else
 					{
-						spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[this.grafika + "/" + this.grafika + "_1_0"], this.pozycja, new Color( (int) fade, (int) fade, (int) fade, fade));
+						spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[this.grafika + "/" + this.grafika + "_1_0"], this.pozycja, new Color( fade, fade, fade, fade));
 						C_Czcionka.PobierzCzionki().Napisz( "MenuLD", this.napis, 0.6f, new Vector2( this.pozycja.X + this.wymiar.X / 2f - C_Czcionka.PobierzCzionki().PodajDlugoscNapisu( "MenuLD", napis, 0.6f) / 2f, this.pozycja.Y + 8), spriteBatch, fade);
 					}
 				}
@@ -181,23 +181,23 @@ namespace DC2
 			{
 				if( this.stan == 0)
 				{
-					spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[this.grafika + "/" + this.grafika + "_0_" + this.klatka], this.pozycja, new Color( (int) fade, (int) fade, (int) fade, fade));
+					spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[this.grafika + "/" + this.grafika + "_0_" + this.klatka], this.pozycja, new Color( fade, fade, fade, fade));
 				}
 				else
 				{
 					if( fokus)
 					{
-						spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[grafika + "/" + grafika + "_2_0"], this.pozycja, new Color( (int) fade, (int) fade, (int) fade, fade));
+						spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[grafika + "/" + grafika + "_2_0"], this.pozycja, new Color( fade, fade, fade, fade));
 					}
 					else
 					{
 						if( enabled)
 						{
-							spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[grafika + "/" + grafika + "_1_0"], this.pozycja, new Color( (int) fade, (int) fade, (int) fade, fade));
+							spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[grafika + "/" + grafika + "_1_0"], this.pozycja, new Color( fade, fade, fade, fade));
 						}
 						else
 						{
-							spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[grafika + "/" + grafika + "_1_0"], this.pozycja, new Color( (int) fade, (int) fade, (int) fade, fade));
+							spriteBatch.Draw( C_Zasoby.PobierzZasoby().Grafiki_Interface[grafika + "/" + grafika + "_1_0"], this.pozycja, new Color( fade, fade, fade, fade));
 						}
 					}
 				}
