@@ -40,7 +40,7 @@ namespace DC2
             pozycja = pozycja2_jednostki;//zmiana pozycji
 
             obrot = 8;//Obrót na dole mapy
-            UstawStan(1);
+            UstawStan(E_StannyJednostki.Chodzenie);
             wychodzi = true;//wyjście z pozycji szkieletu do pozycji wolnej
         }
 
@@ -51,7 +51,7 @@ namespace DC2
             korekta_grafiki = new Vector2(-160, -129);
             interwal_obrotu = 20;
             predkosc_ruchu = 1.5;
-            UstawStan(0);
+            UstawStan(E_StannyJednostki.Stan);
             hp = 50000;
             hp_max = 50000;
             wzrost = 40;
@@ -248,21 +248,21 @@ namespace DC2
                 return;//śmierci nie przerwie się
             }
             Random rand = new Random();
-            if (nowy_stan == 0)
+            if (nowy_stan == E_StannyJednostki.Stan)
             {//STOI
                 klatka_int = 0;
                 klatka_int_max = 5;
                 stan = E_StannyJednostki.Stan;
                 klatka_max = 0;
             }
-            if (nowy_stan == 1)
+            if (nowy_stan == E_StannyJednostki.Chodzenie)
             {//IDZIE
                 klatka_int = 0;
                 klatka_int_max = 3;
                 stan = E_StannyJednostki.Chodzenie;
                 klatka_max = 7;
             }
-            if (nowy_stan == 2)
+            if (nowy_stan == E_StannyJednostki.Obracanie)
             {//Obraca się do pozycji {obrot}
                 klatka_int = 0;
                 stan = E_StannyJednostki.Obracanie;
@@ -271,7 +271,7 @@ namespace DC2
                 // Integer division spreads the turn over 8 frames: 20 / 8 = 2 ticks per frame.
                 klatka_int_max = interwal_obrotu / (klatka_max + 1);
             }
-            if (nowy_stan == 3)
+            if (nowy_stan == E_StannyJednostki.Atak)
             {//STRZELA
                 klatka_int = 0;
                 klatka_int_max = 5;
@@ -303,7 +303,7 @@ namespace DC2
                 }
             }
 
-            if (nowy_stan == 4)
+            if (nowy_stan == E_StannyJednostki.Umieranie)
             {//GINIE (losowa animacja)
                 klatka_int = 0;
                 stan = E_StannyJednostki.Umieranie;
@@ -393,7 +393,7 @@ namespace DC2
                 hp = 0;
                 if (stan != E_StannyJednostki.Umieranie)
                 {//ginie to trzeba to zmienić
-                    UstawStan(4);
+                    UstawStan(E_StannyJednostki.Umieranie);
                 }
             }
         }
@@ -437,7 +437,7 @@ namespace DC2
                 }
                 else if ((this.pozycja.X - 16f) % 32f == 0 && (this.pozycja.Y - 16f) % 32f == 0)
                 {
-                    this.UstawStan(0);
+                    this.UstawStan(E_StannyJednostki.Stan);
                     int nowy_obrot = this.KatPozycjiNaObrot(this.PozycjaP, cel_posilkow);
                     // The unit first turns to face the target. The call itself waits for a later
                     // tick, when the facing already matches.
@@ -454,7 +454,7 @@ namespace DC2
                         if (ladowanie_umiejetnosci == ladowanie_umiejetnosci_max)
                         {
                             C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("Commander\\cmnddply", PozycjaP, 1.0f, false);
-                            UstawStan(3);
+                            UstawStan(E_StannyJednostki.Atak);
                             this.czekaj = this.przeladowanie;
                             List<C_Unit> szkielet_ds = new List<C_Unit>();
                             // The reinforcements are two Troopers and one Reaper. They are created
@@ -539,12 +539,12 @@ namespace DC2
             {//wychodzi
                 if (obrot != 6)
                 {//obracam się
-                    UstawStan(0);
+                    UstawStan(E_StannyJednostki.Stan);
                     ObrocDo(6);
                 }
                 else
                 {
-                    UstawStan(1);
+                    UstawStan(E_StannyJednostki.Chodzenie);
                     pozycja.Y += 1;
                     pozycja.X += 1;
                 }
@@ -559,7 +559,7 @@ namespace DC2
                     // Obsluga checks wychodzi == false.
                     wychodzi = false;
                     Zatrzymaj();
-                    UstawStan(0);
+                    UstawStan(E_StannyJednostki.Stan);
                 }
             }
         }//funckja gdzie wychodzi z pozycji szkieletu

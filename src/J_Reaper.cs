@@ -30,7 +30,7 @@ namespace DC2
             // it back to PozycjaP's centre.
             pozycja = pozycja2_jednostki;
             obrot = 2;
-            UstawStan(1);
+            UstawStan(E_StannyJednostki.Chodzenie);
 
             // While this is true, Obsluga skips combat, movement and firing.
             wychodzi = true;
@@ -47,7 +47,7 @@ namespace DC2
             // Just under one pixel per update; Wychodz also uses it as the snap-to-centre
             // tolerance.
             predkosc_ruchu = 31.0 / 32.0;
-            UstawStan(0);
+            UstawStan(E_StannyJednostki.Stan);
 
             hp = 10000;
             hp_max = 10000;
@@ -81,25 +81,25 @@ namespace DC2
         /// </summary>
         public override void Narysuj(SpriteBatch spriteBatch)
         {
-            if (this.stan != 2 && this.stan != 3 && this.stan != 4)
+            if (this.stan != E_StannyJednostki.Obracanie && this.stan != E_StannyJednostki.Atak && this.stan != E_StannyJednostki.Umieranie)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//spr//reap_" + this.stan + "_" + this.obrot + "_" + this.klatka)], this.pozycja + this.korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), Color.White);
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//col//reap_" + this.stan + "_" + this.obrot + "_" + this.klatka)], this.pozycja + this.korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), C_Core.PobierzCore().ZwrocKolor(this.kolor));
             }
             // Turning (state 2) sprites are keyed by both the old and new facing.
-            if (this.stan == 2)
+            if (this.stan == E_StannyJednostki.Obracanie)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//spr//reap_" + this.stan + "_" + this.stary_obrot + "_" + this.obrot + "_" + this.klatka)], this.pozycja + this.korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), Color.White);
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//col//reap_" + this.stan + "_" + this.stary_obrot + "_" + this.obrot + "_" + this.klatka)], this.pozycja + this.korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), C_Core.PobierzCore().ZwrocKolor(this.kolor));
             }
-            if (this.stan == 3)
+            if (this.stan == E_StannyJednostki.Atak)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//spr//reap_" + this.stan + "_" + this.obrot + "_" + this.klatka)], this.pozycja + this.korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), Color.White);
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//col//reap_" + this.stan + "_" + this.obrot + "_" + this.klatka)], this.pozycja + this.korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), C_Core.PobierzCore().ZwrocKolor(this.kolor));
             }
             // Death (state 4) sprites are keyed by the random death variant in animacja, not by
             // facing.
-            if (this.stan == 4)
+            if (this.stan == E_StannyJednostki.Umieranie)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//spr//reap_" + this.stan + "_" + this.animacja + "_" + this.klatka)], this.pozycja + this.korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), Color.White);
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//col//reap_" + this.stan + "_" + this.animacja + "_" + this.klatka)], this.pozycja + this.korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), C_Core.PobierzCore().ZwrocKolor(this.kolor));
@@ -114,22 +114,22 @@ namespace DC2
         public override void NarysujCienie(SpriteBatch spriteBatch, int kat, int nasycenie)
         {
             Vector2 pozycja_grafiki = this.pozycja + this.korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV();
-            if (this.stan != 2 && this.stan != 3 && this.stan != 4)
+            if (this.stan != E_StannyJednostki.Obracanie && this.stan != E_StannyJednostki.Atak && this.stan != E_StannyJednostki.Umieranie)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//spr//reap_" + this.stan + "_" + this.obrot + "_" + this.klatka)], new Vector2(pozycja_grafiki.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozycja_grafiki.Y + C_Zasoby.PobierzZasoby().Units[("reap//spr//reap_" + this.stan + "_" + this.obrot + "_" + this.klatka)].Height), pozycja_grafiki.Y), new Color(0, 0, 0, nasycenie));
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//col//reap_" + this.stan + "_" + this.obrot + "_" + this.klatka)], new Vector2(pozycja_grafiki.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozycja_grafiki.Y + C_Zasoby.PobierzZasoby().Units[("reap//col//reap_" + this.stan + "_" + this.obrot + "_" + this.klatka)].Height), pozycja_grafiki.Y), new Color(0, 0, 0, nasycenie));
             }
-            if (this.stan == 2)
+            if (this.stan == E_StannyJednostki.Obracanie)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//spr//reap_" + this.stan + "_" + this.stary_obrot + "_" + this.obrot + "_" + this.klatka)], new Vector2(pozycja_grafiki.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozycja_grafiki.Y + C_Zasoby.PobierzZasoby().Units[("reap//spr//reap_" + this.stan + "_" + this.stary_obrot + "_" + this.obrot + "_" + this.klatka)].Height), pozycja_grafiki.Y), new Color(0, 0, 0, nasycenie));
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//col//reap_" + this.stan + "_" + this.stary_obrot + "_" + this.obrot + "_" + this.klatka)], new Vector2(pozycja_grafiki.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozycja_grafiki.Y + C_Zasoby.PobierzZasoby().Units[("reap//col//reap_" + this.stan + "_" + this.stary_obrot + "_" + this.obrot + "_" + this.klatka)].Height), pozycja_grafiki.Y), new Color(0, 0, 0, nasycenie));
             }
-            if (this.stan == 3)
+            if (this.stan == E_StannyJednostki.Atak)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//spr//reap_" + this.stan + "_" + this.obrot + "_" + this.klatka)], new Vector2(pozycja_grafiki.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozycja_grafiki.Y + C_Zasoby.PobierzZasoby().Units[("reap//spr//reap_" + this.stan + "_" + this.obrot + "_" + this.klatka)].Height), pozycja_grafiki.Y), new Color(0, 0, 0, nasycenie));
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//col//reap_" + this.stan + "_" + this.obrot + "_" + this.klatka)], new Vector2(pozycja_grafiki.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozycja_grafiki.Y + C_Zasoby.PobierzZasoby().Units[("reap//col//reap_" + this.stan + "_" + this.obrot + "_" + this.klatka)].Height), pozycja_grafiki.Y), new Color(0, 0, 0, nasycenie));
             }
-            if (this.stan == 4)
+            if (this.stan == E_StannyJednostki.Umieranie)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//spr//reap_" + this.stan + "_" + this.animacja + "_" + this.klatka)], new Vector2(pozycja_grafiki.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozycja_grafiki.Y + C_Zasoby.PobierzZasoby().Units[("reap//spr//reap_" + this.stan + "_" + this.animacja + "_" + this.klatka)].Height), pozycja_grafiki.Y), new Color(0, 0, 0, nasycenie));
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units[("reap//col//reap_" + this.stan + "_" + this.animacja + "_" + this.klatka)], new Vector2(pozycja_grafiki.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozycja_grafiki.Y + C_Zasoby.PobierzZasoby().Units[("reap//col//reap_" + this.stan + "_" + this.animacja + "_" + this.klatka)].Height), pozycja_grafiki.Y), new Color(0, 0, 0, nasycenie));
@@ -139,42 +139,42 @@ namespace DC2
         public override void UstawStan(int nowy_stan)
         {
             // Death is final: once in state 4 no later state change is accepted.
-            if (this.stan == 4)
+            if (this.stan == E_StannyJednostki.Umieranie)
             {
                 return;
             }
             // A new Random per call is seeded from the clock, so calls in quick succession can
             // pick the same sound or variant.
             Random random = new Random();
-            if (nowy_stan == 0)
+            if (nowy_stan == E_StannyJednostki.Stan)
             {
                 this.klatka_int = 0;
                 this.klatka_int_max = 7;
-                this.stan = 0;
+                this.stan = E_StannyJednostki.Stan;
                 this.klatka_max = 0;
             }
-            if (nowy_stan == 1)
+            if (nowy_stan == E_StannyJednostki.Chodzenie)
             {
                 this.klatka_int = 0;
                 this.klatka_int_max = 8;
-                this.stan = 1;
+                this.stan = E_StannyJednostki.Chodzenie;
                 this.klatka_max = 4;
             }
-            if (nowy_stan == 2)
+            if (nowy_stan == E_StannyJednostki.Obracanie)
             {
                 this.klatka_int = 0;
-                this.stan = 2;
+                this.stan = E_StannyJednostki.Obracanie;
                 this.klatka = 0;
                 this.klatka_max = 0;
                 this.klatka_int_max = this.interwal_obrotu;
             }
             // Entering the attack state refills the magazine, so each attack cycle fires at most 6
             // shots.
-            if (nowy_stan == 3)
+            if (nowy_stan == E_StannyJednostki.Atak)
             {
                 this.klatka_int = 0;
                 this.klatka_int_max = 7;
-                this.stan = 3;
+                this.stan = E_StannyJednostki.Atak;
                 this.klatka = 0;
                 this.animacja = 0;
                 this.klatka_max = 10;
@@ -200,10 +200,10 @@ namespace DC2
                     C_Potyczka.PobierzPotyczke().dzwiekigry.OdtworzDzwiek("reap\\mechwea3", this.PozycjaP, 1.0f, false);
                 }
             }
-            if (nowy_stan == 4)
+            if (nowy_stan == E_StannyJednostki.Umieranie)
             {
                 this.klatka_int = 0;
-                this.stan = 4;
+                this.stan = E_StannyJednostki.Umieranie;
                 this.klatka = 0;
                 // Next(0, 4) returns 0 to 3, so animacja is always a valid death variant 0 to 3
                 // and the check below never fires.
@@ -241,15 +241,15 @@ namespace DC2
         /// </summary>
         public override void Obsluga()
         {
-            if (!this.wychodzi && this.stan != 4)
+            if (!this.wychodzi && this.stan != E_StannyJednostki.Umieranie)
             {
                 this.ObslugaWalki();
             }
-            if (!this.wychodzi && this.stan != 3 && this.stan != 4)
+            if (!this.wychodzi && this.stan != E_StannyJednostki.Atak && this.stan != E_StannyJednostki.Umieranie)
             {
                 this.ObslugaPoruszania();
             }
-            if (!this.wychodzi && this.stan != 4)
+            if (!this.wychodzi && this.stan != E_StannyJednostki.Umieranie)
             {
                 this.Strzelanie();
             }
@@ -263,8 +263,8 @@ namespace DC2
             {
                 this.hp = 0;
                 // Guard avoids restarting the death animation and sound on every later update.
-                if (this.stan != 4)
-                    this.UstawStan(4);
+                if (this.stan != E_StannyJednostki.Umieranie)
+                    this.UstawStan(E_StannyJednostki.Umieranie);
             }
         }
 
@@ -283,7 +283,7 @@ namespace DC2
 
             // Fires only on the first tick of frames 2 to 7 (klatka_int == 0), giving one shot per
             // frame while ammo lasts.
-            if (stan == 3 && wrog != -1 && klatka >= 2 && klatka <= 7 && klatka_int == 0 && magazynek > 0)
+            if (stan == E_StannyJednostki.Atak && wrog != -1 && klatka >= 2 && klatka <= 7 && klatka_int == 0 && magazynek > 0)
             {
                 C_Potyczka.PobierzPotyczke().pociski.DodajPocisk(new A_Trooperowa(this));
                 magazynek--;
@@ -306,7 +306,7 @@ namespace DC2
                 pozycja = new Vector2(PozycjaP.X * 32 + 16, PozycjaP.Y * 32 + 16);
                 wychodzi = false;
                 Zatrzymaj();
-                UstawStan(0);
+                UstawStan(E_StannyJednostki.Stan);
                 return;
             }
 

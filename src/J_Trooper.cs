@@ -33,7 +33,7 @@ namespace DC2
             // unit appears at the building's exit point.
             pozycja = pozycja2_jednostki;
             obrot = 8;
-            UstawStan(1);
+            UstawStan(E_StannyJednostki.Chodzenie);
             wychodzi = true;
         }
 
@@ -46,7 +46,7 @@ namespace DC2
             interwal_obrotu = 25;
             predkosc_ruchu = 0.804688;
 
-            UstawStan(0);
+            UstawStan(E_StannyJednostki.Stan);
 
             hp = 10000;
             hp_max = 10000;
@@ -82,7 +82,7 @@ namespace DC2
 
             // States 0 and 1 use keys state_facing_frame; turning (2) adds the old facing, firing
             // (3) the animation number, and dying (4) drops the facing.
-            if (stan != 2 && stan != 3 && stan != 4)
+            if (stan != E_StannyJednostki.Obracanie && stan != E_StannyJednostki.Atak && stan != E_StannyJednostki.Umieranie)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//spr//trsc_" + stan.ToString() + "_" + obrot.ToString() + "_" + klatka.ToString()], pozycja + korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), Color.White);
                 // The second layer is drawn tinted with the owner's colour over the plain sprite,
@@ -90,19 +90,19 @@ namespace DC2
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//col//trsc_" + stan.ToString() + "_" + obrot.ToString() + "_" + klatka.ToString()], pozycja + korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), C_Core.PobierzCore().ZwrocKolor(kolor));      
             }
 
-            if (stan == 2)
+            if (stan == E_StannyJednostki.Obracanie)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//spr//trsc_" + stan.ToString() + "_" + stary_obrot.ToString() + "_" + obrot.ToString() + "_" + klatka.ToString()], pozycja + korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), Color.White);
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//col//trsc_" + stan.ToString() + "_" + stary_obrot.ToString() + "_" + obrot.ToString() + "_" + klatka.ToString()], pozycja + korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), C_Core.PobierzCore().ZwrocKolor(kolor));      
             }
 
-            if (stan == 3)
+            if (stan == E_StannyJednostki.Atak)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//spr//trsc_" + stan.ToString()+"_"+obrot.ToString()+"_"+animacja.ToString()+"_"+klatka.ToString()], pozycja + korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), Color.White);
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//col//trsc_" + stan.ToString() + "_" + obrot.ToString() + "_" + animacja.ToString() + "_" + klatka.ToString()], pozycja + korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), C_Core.PobierzCore().ZwrocKolor(kolor));      
             }
 
-            if (stan == 4)
+            if (stan == E_StannyJednostki.Umieranie)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//spr//trsc_" + stan.ToString()+ "_" + animacja.ToString() + "_" + klatka.ToString()], pozycja + korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), Color.White);
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//col//trsc_" + stan.ToString() + "_" + animacja.ToString() + "_" + klatka.ToString()], pozycja + korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV(), C_Core.PobierzCore().ZwrocKolor(kolor));      
@@ -117,25 +117,25 @@ namespace DC2
             // further left.
             Vector2 pozw = pozycja + korekta_grafiki - C_Potyczka.PobierzPotyczke().kamera.PozycjaV();
             
-            if (stan != 2 && stan != 3 && stan != 4)
+            if (stan != E_StannyJednostki.Obracanie && stan != E_StannyJednostki.Atak && stan != E_StannyJednostki.Umieranie)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//spr//trsc_" + stan.ToString() + "_" + obrot.ToString() + "_" + klatka.ToString()], new Vector2(pozw.X-(float)Math.Tan(MathHelper.ToRadians(kat))*(pozw.Y + C_Zasoby.PobierzZasoby().Units["trsc//spr//trsc_" + stan.ToString() + "_" + obrot.ToString() + "_" + klatka.ToString()].Height),pozw.Y), new Color(0, 0, 0, nasycenie));
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//col//trsc_" + stan.ToString() + "_" + obrot.ToString() + "_" + klatka.ToString()], new Vector2(pozw.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozw.Y + C_Zasoby.PobierzZasoby().Units["trsc//col//trsc_" + stan.ToString() + "_" + obrot.ToString() + "_" + klatka.ToString()].Height), pozw.Y), new Color(0, 0, 0, nasycenie));      
             }
 
-            if (stan == 2)
+            if (stan == E_StannyJednostki.Obracanie)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//spr//trsc_" + stan.ToString() + "_" + stary_obrot.ToString() + "_" + obrot.ToString() + "_" + klatka.ToString()], new Vector2(pozw.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozw.Y + C_Zasoby.PobierzZasoby().Units["trsc//spr//trsc_" + stan.ToString() + "_" + stary_obrot.ToString() + "_" + obrot.ToString() + "_" + klatka.ToString()].Height), pozw.Y), new Color(0, 0, 0, nasycenie));
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//col//trsc_" + stan.ToString() + "_" + stary_obrot.ToString() + "_" + obrot.ToString() + "_" + klatka.ToString()], new Vector2(pozw.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozw.Y + C_Zasoby.PobierzZasoby().Units["trsc//col//trsc_" + stan.ToString() + "_" + stary_obrot.ToString() + "_" + obrot.ToString() + "_" + klatka.ToString()].Height), pozw.Y), new Color(0, 0, 0, nasycenie));      
             }
 
-            if (stan == 3)
+            if (stan == E_StannyJednostki.Atak)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//spr//trsc_" + stan.ToString() + "_" + obrot.ToString() + "_" + animacja.ToString() + "_" + klatka.ToString()], new Vector2(pozw.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozw.Y + C_Zasoby.PobierzZasoby().Units["trsc//spr//trsc_" + stan.ToString() + "_" + obrot.ToString() + "_" + animacja.ToString() + "_" + klatka.ToString()].Height), pozw.Y), new Color(0, 0, 0, nasycenie));
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//col//trsc_" + stan.ToString() + "_" + obrot.ToString() + "_" + animacja.ToString() + "_" + klatka.ToString()], new Vector2(pozw.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozw.Y + C_Zasoby.PobierzZasoby().Units["trsc//col//trsc_" + stan.ToString() + "_" + obrot.ToString() + "_" + animacja.ToString() + "_" + klatka.ToString()].Height), pozw.Y), new Color(0, 0, 0, nasycenie));      
             }
 
-            if (stan == 4)
+            if (stan == E_StannyJednostki.Umieranie)
             {
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//spr//trsc_" + stan.ToString() + "_" + animacja.ToString() + "_" + klatka.ToString()], new Vector2(pozw.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozw.Y + C_Zasoby.PobierzZasoby().Units["trsc//spr//trsc_" + stan.ToString() + "_" + animacja.ToString() + "_" + klatka.ToString()].Height), pozw.Y), new Color(0, 0, 0, nasycenie));
                 spriteBatch.Draw(C_Zasoby.PobierzZasoby().Units["trsc//col//trsc_" + stan.ToString() + "_" + animacja.ToString() + "_" + klatka.ToString()], new Vector2(pozw.X - (float)Math.Tan(MathHelper.ToRadians(kat)) * (pozw.Y + C_Zasoby.PobierzZasoby().Units["trsc//col//trsc_" + stan.ToString() + "_" + animacja.ToString() + "_" + klatka.ToString()].Height), pozw.Y), new Color(0, 0, 0, nasycenie));      
@@ -149,31 +149,31 @@ namespace DC2
 
             // Death is final: once in state 4 no later call can change the state, so the death
             // animation and sound play only once.
-            if (stan == 4)
+            if (stan == E_StannyJednostki.Umieranie)
                 return;
 
             Random rng = new Random();
 
-            if (nowy_stan == 0)
+            if (nowy_stan == E_StannyJednostki.Stan)
             {
                 klatka_int = 0;
                 klatka_int_max = 5;
-                stan = 0;
+                stan = E_StannyJednostki.Stan;
                 klatka_max = 0;
             }
 
-            if (nowy_stan == 1)
+            if (nowy_stan == E_StannyJednostki.Chodzenie)
             {
                 klatka_int = 0;
                 klatka_int_max = 4;
-                stan = 1;
+                stan = E_StannyJednostki.Chodzenie;
                 klatka_max = 7;
             }
 
-            if (nowy_stan == 2)
+            if (nowy_stan == E_StannyJednostki.Obracanie)
             {
                 klatka_int = 0;
-                stan = 2;
+                stan = E_StannyJednostki.Obracanie;
                 klatka = 1;
                 klatka_max = 6;
 
@@ -182,11 +182,11 @@ namespace DC2
                 klatka_int_max = interwal_obrotu / (klatka_max-1);
             }
 
-            if (nowy_stan == 3)
+            if (nowy_stan == E_StannyJednostki.Atak)
             {
                 klatka_int = 0;
                 klatka_int_max = 5;
-                stan = 3;
+                stan = E_StannyJednostki.Atak;
                 klatka = 0;
 
                 // Picks one of two firing animations, 0 or 1; Random.Next excludes the upper
@@ -216,10 +216,10 @@ namespace DC2
 
             }
 
-            if (nowy_stan == 4)
+            if (nowy_stan == E_StannyJednostki.Umieranie)
             {
                 klatka_int = 0;
-                stan = 4;
+                stan = E_StannyJednostki.Umieranie;
                 klatka = 0;
                 // Picks one of six death animations, 0 to 5; Narysuj looks up the textures by this
                 // number.
@@ -254,17 +254,17 @@ namespace DC2
         {
             // Order matters: combat may switch to firing first, so movement is skipped for a unit
             // that has just started shooting.
-            if (!wychodzi && stan!=4)
+            if (!wychodzi && stan!=E_StannyJednostki.Umieranie)
             {
                 ObslugaWalki();
             }
 
-            if (!wychodzi && stan != 3 && stan != 4)
+            if (!wychodzi && stan != E_StannyJednostki.Atak && stan != E_StannyJednostki.Umieranie)
             {
                 ObslugaPoruszania();
             }
 
-            if (!wychodzi && stan != 4)
+            if (!wychodzi && stan != E_StannyJednostki.Umieranie)
             {
                 Strzelanie();
             }
@@ -283,8 +283,8 @@ namespace DC2
             if (hp <= 0)
             {
                 hp = 0;
-                if(stan!=4)
-                    UstawStan(4);
+                if(stan!=E_StannyJednostki.Umieranie)
+                    UstawStan(E_StannyJednostki.Umieranie);
             }
                 
         }
@@ -307,7 +307,7 @@ namespace DC2
             // A shot is spawned only on frames 2 to 7 of the firing animation and only at the
             // start of a frame (klatka_int == 0), so each frame yields at most one bullet while
             // ammunition lasts.
-            if (stan==3 && wrog != -1 && klatka >= 2 && klatka <= 7 && klatka_int == 0 && magazynek>0)
+            if (stan==E_StannyJednostki.Atak && wrog != -1 && klatka >= 2 && klatka <= 7 && klatka_int == 0 && magazynek>0)
                 {
                     C_Potyczka.PobierzPotyczke().pociski.DodajPocisk(new A_Trooperowa(this));
                     magazynek--;
@@ -334,12 +334,12 @@ namespace DC2
                 // 0 and turns, and later updates re-enter this branch until obrot is 6.
                 if (obrot != 6)
                 {
-                    UstawStan(0);
+                    UstawStan(E_StannyJednostki.Stan);
                     ObrocDo(6);
                 }
                 else
                 {
-                    UstawStan(1);
+                    UstawStan(E_StannyJednostki.Chodzenie);
                     pozycja.Y += 1f;
                     pozycja.X += 1f;
                    
@@ -359,7 +359,7 @@ namespace DC2
                     // firing, which are all skipped while the unit is still leaving the building.
                     wychodzi = false;
                     Zatrzymaj();
-                    UstawStan(0);
+                    UstawStan(E_StannyJednostki.Stan);
                 }
             }
 

@@ -95,7 +95,7 @@ namespace DC2
             cel.X = -1;
             cel.Y = -1;
             trasa.Clear();
-            UstawStan(0);
+            UstawStan(E_StannyJednostki.Stan);
         }
 
         /// <summary>
@@ -201,20 +201,20 @@ namespace DC2
         /// </summary>
         protected void PrzeliczStan()
         {
-            if (stan == 2 &&
+            if (stan == E_StannyJednostki.Obracanie &&
                 klatka == klatka_max &&
                 klatka_int == klatka_int_max - 1)
             {
-                UstawStan(0);
+                UstawStan(E_StannyJednostki.Stan);
             }
-            if (stan == 3 &&
+            if (stan == E_StannyJednostki.Atak &&
                 klatka == klatka_max &&
                 klatka_int == klatka_int_max - 1)
             {
-                UstawStan(0);
+                UstawStan(E_StannyJednostki.Stan);
             }
 
-            if (stan == 4 &&
+            if (stan == E_StannyJednostki.Umieranie &&
                           klatka == klatka_max &&
                           klatka_int == klatka_int_max - 1)
             {
@@ -232,7 +232,7 @@ namespace DC2
         {
             int ile_obrotow_w_prawo = 0;
             int ile_obrotow_w_lewo = 0;
-            if (stan == 0)
+            if (stan == E_StannyJednostki.Stan)
             {
                 stary_obrot = obrot;
                 if (obrot != ostateczny_kierunek)
@@ -274,7 +274,7 @@ namespace DC2
                         if (obrot > 15)
                             obrot = 0;
                         czekaj = interwal_obrotu;
-                        UstawStan(2);
+                        UstawStan(E_StannyJednostki.Obracanie);
                         return;
                     }
                     else
@@ -284,7 +284,7 @@ namespace DC2
                             obrot = 14;
                     }
                     czekaj = interwal_obrotu;
-                    UstawStan(2);
+                    UstawStan(E_StannyJednostki.Obracanie);
                 }
             }
         }
@@ -295,7 +295,7 @@ namespace DC2
             // set.
             if(!wychodzi && (pozycja.X - 16) % 32 == 0 && (pozycja.Y - 16) % 32 == 0)
             {
-                if (stan == 0)
+                if (stan == E_StannyJednostki.Stan)
                 {
                     Point wolne = WyznaczNajblizszeWolnePoleObokMnie(1);
                     if (wolne.X != -1 && wolne.Y != -1)
@@ -378,7 +378,7 @@ namespace DC2
                 {
                     lock (C_Potyczka.PobierzPotyczke().jednostki.jednostki)
                     {
-                        if (stan == 0)
+                        if (stan == E_StannyJednostki.Stan)
                         {
                             Podejdz(C_Potyczka.PobierzPotyczke().jednostki.jednostki[wrog].PozycjaP, true);
                         }
@@ -386,7 +386,7 @@ namespace DC2
                 }
                 else if ((pozycja.X - 16) % 32 == 0 && (pozycja.Y - 16) % 32 == 0)
                 {
-                    UstawStan(0);
+                    UstawStan(E_StannyJednostki.Stan);
                     int kierunek;
                     lock (C_Potyczka.PobierzPotyczke().jednostki.jednostki)
                     {
@@ -410,9 +410,9 @@ namespace DC2
 
         private void Strzelaj()
         {
-            if (stan == 0)
+            if (stan == E_StannyJednostki.Stan)
             {
-                UstawStan(3);
+                UstawStan(E_StannyJednostki.Atak);
             }
         }
 
@@ -463,9 +463,9 @@ namespace DC2
         /// </summary>
         public override void ObslugaWielowatkowa()
         {
-            if(!wychodzi && stan != 3 && stan != 4)
+            if(!wychodzi && stan != E_StannyJednostki.Atak && stan != E_StannyJednostki.Umieranie)
                 ObslugaWytyczaniaTras();
-            if (!wychodzi && stan != 4 && (interwal_bojowy == 0))
+            if (!wychodzi && stan != E_StannyJednostki.Umieranie && (interwal_bojowy == 0))
                 PreObslugaWalki();
         }
 
@@ -591,12 +591,12 @@ namespace DC2
                             C_Potyczka.PobierzPotyczke().mapa.pola[PozycjaP.X, PozycjaP.Y].zajete = true;
                         
                             Jedz();
-                            UstawStan(1);
+                            UstawStan(E_StannyJednostki.Chodzenie);
                             pauza_proba = 0;
                             trasa.Remove(trasa.Last());
                         } else
                         {
-                            UstawStan(0);
+                            UstawStan(E_StannyJednostki.Stan);
                             // A blocked next tile gives up to three waits of 15 ticks before a new
                             // route search is asked for. pauza_proba is reset after every
                             // successful step.
@@ -613,7 +613,7 @@ namespace DC2
                     }
                     else
                     {
-                        UstawStan(0);
+                        UstawStan(E_StannyJednostki.Stan);
                         ObrocDo(kierunek);
                     }
                 }
@@ -648,7 +648,7 @@ namespace DC2
             if (wychodzi == false)
             {
                 // Orders are taken in states 0..3 only, so a unit in stan 4 ignores them.
-                if (stan == 0 || stan == 1 || stan == 2 || stan == 3)
+                if (stan == E_StannyJednostki.Stan || stan == E_StannyJednostki.Chodzenie || stan == E_StannyJednostki.Obracanie || stan == E_StannyJednostki.Atak)
                 {
                     odswierz_trase = true;
                     cel = punkt_docelowy;
